@@ -1,0 +1,8 @@
+namespace ZendeNo.ExtoolsD
+{
+	public enum LoggerMode
+	{
+		DEFAULT,
+		INVISIBLE_ERROR
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZendeNo.ExtoolsD.SourceTemplate
+{
+	public enum AccessLevel
+	{
+		PRIVATE,
+		PROTECTED,
+		PUBLIC,
+		STATIC
+	};
+}

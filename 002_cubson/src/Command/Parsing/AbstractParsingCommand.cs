@@ -1,0 +1,77 @@
+using System.IO;
+using ZendeNo.ExtoolsD;
+using ZendeNo.ExtoolsD.CUIFramework;
+using ZendeNo.ExtoolsD.Object;
+using cubson.Model;
+
+namespace cubson.Command.Parsing
+{
+	/// <summary>
+	/// データベースをパースする
+	/// </summary>
+	public abstract class AbstractParsingCommand : CubsonStandardCommand
+	{
+		public AbstractParsingCommand ()
+		{
+		}
+		
+		/// <summary>
+		/// Reads the table prefix from mainfile.php, then parses the database through a DSN.
+		/// </summary>
+		override protected void RunCommand ()
+		{
+			// mainfile.phpからプレフィックスをパースする。
+			string ret	= XoopsUtils.ParseMainFile (GetCUI().XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX");
+
+			// A null result and an empty prefix are both treated as a parse failure and stop the
+			// command.
+			if (ret == null)
+			{
+				mLogger.AddError ("Could not parse mainfile.php");
+				return;
+			}
+			else if (ret.Length == 0)
+			{
+				mLogger.AddError ("Could not parse mainfile.php");
+				return;
+			}
+
+			MySQLParser parser = null;
+			// A local logger is used so that parser errors can be reported as one message about
+			// the ODBC data provider.
+			Logger logger		= new Logger ();
+			parser.Parse (XoopsUtils.GetDSN (), logger);
+			
+			if (logger.IsError)
+			{
+				mLogger.AddError ("Could not find up ODBC .NET data provider.");
+				return;
+			}
+		}
+		
+		/// <summary>
+		/// Prefers a per-table XML mapping at
+		/// modules/&lt;module&gt;/.xml/data/&lt;table&gt;.cbs.xml, for example
+		/// .xml/data/news.cbs.xml, and otherwise falls back to reading MySQL with the prefix.
+		/// </summary>
+		private IDatabaseParser createParser(string prefix, string mModuleName, string tableName)
+		{
+			IDatabaseParser parser;
+			try
+			{
+				string fname 		= GetCUI().XoopsRootPath + "/modules/" + mModuleName + "/.xml/data/" + tableName + ".cbs.xml";
+				if (File.Exists(fname))
+				{
+					parser	= new XMLMappingParser (fname);
+					return parser;
+				}
+			}
+			catch
+			{
+			}
+			
+			parser	= new MySQLParser (prefix, mModuleName, tableName);
+			return parser;
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using ZendeNo.ExtoolsD;
+using ZendeNo.ExtoolsD.SourceTemplate;
+using ZendeNo.ExtoolsD.Object;
+
+namespace cubson.Generator.Action
+{
+	/// <summary>
+	/// Writes the view action for a model, subclassing the module's AbstractViewAction.
+	/// </summary>
+	public class ViewActionGenerator : ParsingActionGenerator
+	{
+		public ViewActionGenerator(DatabaseDataModel model, string dirname, bool isAdmin) : base(model, dirname, isAdmin)
+		{
+		}
+
+		protected override string GetSuffix ()
+		{
+			return "view";
+		}
+
+		protected override void GenerateFile(Logger logger)
+		{
+			mFile.AddRequireFile(mDirname.ToUpper() + "_TRUST_PATH", "/class/AbstractViewAction.class.php");
+
+			ClassTemplate className = new ClassTemplate( GetClassPrefix() + "ViewAction", XoopsUtils.Ucfirst(mDirname) + "_AbstractViewAction" );
+			className.Namespace = mDirname;
+			mFile.AddClass(className);
+
+			MethodTemplate methodGetId = new MethodTemplate(className, AccessLevel.PRIVATE, false , "_getId", "");
+			// Only the first primary key, lower-cased, identifies the record; an empty key list
+			// throws.
+			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0].ToLower() + "');");
+
+			MethodTemplate methodGetHandler = new MethodTemplate(className, AccessLevel.PRIVATE, true, "_getHandler", paramVoid, ucfirst(mDirname) + "_" + ucfirst(mModel.Name) + "Handler");
+			methodGetHandler.AppendCode("$handler =& $this->mAsset->getObject('handler', '{Name}');");
+			methodGetHandler.AppendCode("return $handler;");
+
+			MethodTemplate methodExecuteViewSuccess = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewSuccess", paramView, "void");
+			// The template name follows the same dirname-prefix rule as the delete action, ending
+			// in "_view.html".
+			methodExecuteViewSuccess.AppendCode("$render->setTemplateName(" + (IsAdmin ? "'" : "$this->mAsset->mDirname . '_") + "{_name_}_view.html');");
+			methodExecuteViewSuccess.AppendCode("#cubson::lazy_load('{_name_}', $this->mObject);");
+			methodExecuteViewSuccess.AppendCode("$render->setAttribute('object', $this->mObject);");
+
+			MethodTemplate methodExecuteViewError = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewError", paramView, "void");
+			// The missing-content message constant is used here, so line 269 registers it through
+			// addlang.
+			methodExecuteViewError.AppendCode("$this->mRoot->mController->executeRedirect('./index.php?action={Name}List', 1, _MD_{DIRNAME}_ERROR_CONTENT_IS_NOT_FOUND);");
+
+			// Running a command here means generating this file also changes the module's language
+			// definitions.
+			Cubson.Run("addlang error Content_is_not_found");
+		}
+	}
+}

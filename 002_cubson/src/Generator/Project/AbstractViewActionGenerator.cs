@@ -1,0 +1,79 @@
+namespace cubson.Generator.Project {
+	using ZendeNo.ExtoolsD;
+	using ZendeNo.ExtoolsD.Object;
+	using ZendeNo.ExtoolsD.Language;
+	using ZendeNo.ExtoolsD.Generator;
+	using ZendeNo.ExtoolsD.SourceTemplate;
+
+	/// <summary>
+	/// Writes the abstract base for view actions, which loads one object by id from a handler the
+	/// subclass provides.
+	/// </summary>
+	public class AbstractViewActionGenerator : CubsonNormalGenerator {
+		public AbstractViewActionGenerator(string dirname) : base(dirname) {}
+
+		public override string GetDirectory() {
+			return "class";
+		}
+
+		public override void Generate(string basePath, Logger logger) {
+			string dirname = XoopsUtils.Ucfirst(this.mDirname);
+
+			ParamType[] nullParams = new ParamType[1];
+			nullParams[0].type = "void";
+
+			FileTemplate file = new FileTemplate(this.mDirname, "AbstractViewAction.class.php");
+			file.IsGuard = true;
+
+			ClassTemplate cls = new ClassTemplate(true, "AbstractViewAction", dirname + "_AbstractAction");
+			cls.Namespace = mDirname;
+			file.AddClass(cls);
+
+			// properties
+			cls.AddProperty(new PropertyTemplate("mObject", "null", "XoopsSimpleObject"));
+			cls.AddProperty(new PropertyTemplate("mObjectHandler", "null", "XoopsObjectGenericHandler"));
+
+			// _getId and _getHandler are added without a body; the second flag makes _getHandler
+			// differ from _getId, and the emitted subclasses supply them.
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getId", nullParams, "int"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", nullParams, "&XoopsObjectGenericHandler"));
+
+			// _setupObject
+			MethodTemplate method = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "_setupObject", nullParams, "void");
+			method.AppendCode("$id = $this->_getId();");
+			method.AppendBreak();
+
+			method.AppendCode("$this->mObjectHandler =& $this->_getHandler();");
+			method.AppendBreak();
+
+			method.AppendCode("$this->mObject =& $this->mObjectHandler->get($id);");
+
+			// prepare
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "prepare", nullParams, "bool");
+			// prepare fails when get returned no object, so a missing id stops the request before
+			// execute runs.
+			method.AppendCode("$this->_setupObject();");
+			method.AppendCode("return is_object($this->mObject);");
+
+			// getDefaultView
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getDefaultView", nullParams, "Enum");
+			// Checked again here so calling getDefaultView without prepare still gives the error
+			// view.
+			method.AppendCode("if($this->mObject == null)");
+			method.AppendCode("{");
+			method.AppendCode("    return {DIRNAME}_FRAME_VIEW_ERROR;");
+			method.AppendCode("}");
+			method.AppendBreak();
+
+			method.AppendCode("return {DIRNAME}_FRAME_VIEW_SUCCESS;");
+
+			// execute
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "execute", nullParams, "Enum");
+			method.AppendCode("return $this->getDefaultView();");
+
+			file.Render(new TemplateRenderFilter(filter));
+
+			file.SaveTo(this.GetSavePath(basePath), logger);
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using cubson.Command;
+using ZendeNo.ExtoolsD.CUIFramework;
+using cubson.Command.Parsing;
+
+namespace cubson
+{
+    class MyFactory : ICommandFactory
+    {
+        public ICommand CreateInstance(string name)
+        {
+            // Lookup ignores case, and most commands accept both a hyphenated and a joined name.
+            string key = name.ToLower();
+
+            switch (key)
+            {
+                case "make-project":
+                case "makeproject":
+                    return new MakeProjectCommand();
+
+                case "add-lang":
+                case "addlang":
+                    return new AddLangCommand();
+
+                case "module-name":
+                case "modulename":
+                    return new ModuleNameCommand();
+
+                case "make-filter":
+                case "makefilter":
+                    return new MakeFilterCommand();
+
+                case "rm-lang":
+                case "rmlang":
+                    return new RmLangCommand();
+
+                case "rename-lang":
+                case "renamelang":
+                    return new RenameLangCommand();
+
+                case "make-object":
+                case "makeobject":
+                    return new MakeObjectCommand();
+
+                case "make-object-xml":
+                case "makeobjectxml":
+                    return new MakeObjectXMLCommand();
+
+                case "make-form-xml":
+                case "makeformxml":
+                    return new MakeFormXMLCommand();
+
+                case "make-action":
+                case "makeaction":
+                    return new MakeActionCommand();
+
+                case "make-template":
+                case "maketemplate":
+                    return new MakeTemplateCommand();
+
+				case "check-setup":
+				case "checksetup":
+					return new CheckSetupCommand();
+
+				case "make-form":
+				case "makeform":
+					return new MakeFormCommand();
+
+				// The wizard has only this single spelling.
+				case "wizard":
+					return new WizardCommand();
+
+				// Both spellings keep the hyphen before "template".
+				case "optimize-template-list":
+				case "optimize-templatelist":
+					return new OptimizeTemplateList();
+
+                // Null means an unknown command name, and the caller must handle it.
+                default:
+                    return null;
+            }
+        }
+    }
+}
