@@ -3,13 +3,13 @@ using System.IO;
 using System.Collections;
 
 namespace ZendeNo.ExtoolsD{
-	public class XoopsUtils{
+	public static class XoopsUtils{
 		
 		/// <summary>
 		/// Underscores are dropped and each part capitalised, e.g. "my_mod" gives "MyMod". Null or
 		/// "" gives null.
 		/// </summary>
-		public static string Ucfirst(string str){
+		public static string Ucfirst(this string str){
 			string res = null;
 			if(str != null && str.Length > 0){
 				res = "";

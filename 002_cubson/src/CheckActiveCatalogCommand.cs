@@ -53,10 +53,10 @@ namespace cubson
 				new XoopsModinfoLanguageFile(mModuleName, "english")
 			};
 
-			foreach (XoopsLanguageFile file in mFileList)
+			foreach (XoopsLanguageFile langFile in mFileList)
 			{
-				file.AutoLoad(mXoopsRootPath);
-				foreach (Message message in file.Catalog.Messages)
+				langFile.AutoLoad(mXoopsRootPath);
+				foreach (Message message in langFile.Catalog.Messages)
 				{
 					// A key defined in more than one catalog is added once, so Dictionary.Add
 					// never throws on a duplicate.

@@ -20,7 +20,7 @@ namespace cubson
 			ZendeNo.ExtoolsD.Object.XMLMappingParser xmlParser = new ZendeNo.ExtoolsD.Object.XMLMappingParser(filepath);
 			// Silent mode hides parse errors for the missing-cache case; PopMode must always pair
 			// with it.
-			logger.PushMode(ZendeNo.ExtoolsD.LoggerMode.SILENT);
+			logger.PushMode(ZendeNo.ExtoolsD.LoggerMode.INVISIBLE_ERROR);
 
 			ZendeNo.ExtoolsD.Object.DatabaseDataModel model = xmlParser.Parse(logger);
 			logger.PopMode();

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 
 namespace ZendeNo.ExtoolsD.Database
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZendeNo.ExtoolsD.Object;
-using ZendeNo.ExtoolsD.Script;
 
 namespace ZendeNo.ExtoolsD.Legacy{
 	public class SimpleObjectField: Field{

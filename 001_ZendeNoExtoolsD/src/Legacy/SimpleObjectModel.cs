@@ -1,6 +1,5 @@
 using System;
 using ZendeNo.ExtoolsD.Object;
-using ZendeNo.ExtoolsD.Script;
 
 namespace ZendeNo.ExtoolsD.Legacy{
 	/// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 using ZendeNo.ExtoolsD.Database;
 
 namespace ZendeNo.ExtoolsD.Mysql

@@ -1,5 +1,4 @@
 using System;
-using ZendeNo.ExtoolsD.Script;
 
 namespace ZendeNo.ExtoolsD.Object{
 	public class Field{

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 
 namespace ZendeNo.ExtoolsD.Object{
 	/// <summary>

@@ -46,13 +46,13 @@ namespace cubson.Command
 			
 			// With no switch the main language catalog is used. The else-if order below only
 			// matters if EnableRunCommand is bypassed.
-			LegacyMessageCollection.CatalogType type = LegacyMessageCollection.CatalogType.MainLangCatalog;
+			LegacyMessageCollection.CatalogType type = LegacyMessageCollection.CatalogType.Main;
 			if (IsSwitch("a")) {
-				type = LegacyMessageCollection.CatalogType.AdminLangCatalog;
+				type = LegacyMessageCollection.CatalogType.Admin;
 			} else if (IsSwitch("b")) {
-				type = LegacyMessageCollection.CatalogType.ModinfoCatalog;
+				type = LegacyMessageCollection.CatalogType.Block;
 			} else if (IsSwitch("i")) {
-				type = LegacyMessageCollection.CatalogType.IncludeCatalog;
+				type = LegacyMessageCollection.CatalogType.Modinfo;
 			}
 			
 			LegacyMessageCollection collection = LegacyMessageCollection.GetCollection(

@@ -1,6 +1,5 @@
 using System;
 using ZendeNo.ExtoolsD;
-using ZendeNo.ExtoolsD.Clarity;
 using ZendeNo.ExtoolsD.Object;
 using ZendeNo.ExtoolsD.Generator;
 using ZendeNo.ExtoolsD.SourceTemplate;

@@ -73,7 +73,7 @@ namespace cubson.Command
 			// The catalog is resolved from the root path and the module directory name, so both
 			// must be set before this runs.
 			ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection collection = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.GetCollection(
-				GetCUI().XoopsRootPath, GetCUI().Dirname, llt, mLogger );
+				GetCUI().XoopsTrustPath, GetCUI().Dirname, llt, mLogger );
 			collection.RenameMessage(oldType,oldName,newType,newName);
 			// Nothing is written until Save, so the rename reaches disk only when this line runs.
 			collection.Save(mLogger);

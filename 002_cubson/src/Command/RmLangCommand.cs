@@ -37,16 +37,16 @@ namespace cubson.Command
 			string name = Parameters[1];
 
 			// With no switch the main language catalog is used; -a covers all catalogs.
-			LegacyMessageCollection.CatalogType catalogType = LegacyMessageCollection.CatalogType.Lang;
+			LegacyMessageCollection.CatalogType catalogType = LegacyMessageCollection.CatalogType.Main;
 
 			if ( IsSwitch("a") ) 
-			{ catalogType = LegacyMessageCollection.CatalogType.All; }
+			{ catalogType = LegacyMessageCollection.CatalogType.Admin; }
 			else if ( IsSwitch("b") ) 
-			{ catalogType = LegacyMessageCollection.CatalogType.Blocks; }
+			{ catalogType = LegacyMessageCollection.CatalogType.Block; }
 			else if ( IsSwitch("i") ) 
-			{ catalogType = LegacyMessageCollection.CatalogType.Installer; }
+			{ catalogType = LegacyMessageCollection.CatalogType.Modinfo; }
 			else
-			{ catalogType = LegacyMessageCollection.CatalogType.Lang; }
+			{ catalogType = LegacyMessageCollection.CatalogType.Main; }
 
 			LegacyMessageCollection messageCollection =  LegacyMessageCollection.GetCollection( GetCUI().XoopsTrustPath , GetCUI().Dirname , catalogType , mLogger ); 
 

@@ -1,6 +1,5 @@
 using System;
 using ZendeNo.ExtoolsD;
-using ZendeNo.ExtoolsD.IO;
 using ZendeNo.ExtoolsD.SourceTemplate;
 using ZendeNo.ExtoolsD.Generator;
 using ZendeNo.ExtoolsD.Object;
@@ -62,10 +61,10 @@ namespace cubson.Generator
 			}
 			
 			// methods
-			MethodTemplate getDefaultSortKey = new MethodTemplate(klass, AccessLevel.Protected, false, "getDefaultSortKey", none, "void");
+			MethodTemplate getDefaultSortKey = new MethodTemplate(klass, AccessLevel.PROTECTED, false, "getDefaultSortKey", none, "void");
 			getDefaultSortKey.AppendCode("return {DIRNAME}_{NAME}_SORT_KEY_DEFAULT;");
 			
-			MethodTemplate fetch = new MethodTemplate(klass, AccessLevel.Protected, false, "fetch", none, "void");
+			MethodTemplate fetch = new MethodTemplate(klass, AccessLevel.PROTECTED, false, "fetch", none, "void");
 			fetch.AppendCode("parent::fetch();");
 			fetch.AppendBreak();
 			fetch.AppendCode("$root =& XCube_Root::getSingleton();");

@@ -5,9 +5,7 @@ using System.Xml;
 
 using ZendeNo.ExtoolsD;
 using ZendeNo.ExtoolsD.Object;
-using ZendeNo.ExtoolsD.IO;
 using ZendeNo.ExtoolsD.CUIFramework;
-using ZendeNo.ExtoolsD.CUIFramework.Parameter;
 using ZendeNo.ExtoolsD.Generator;
 using ZendeNo.ExtoolsD.SourceTemplate;
 using ZendeNo.ExtoolsD.Legacy;
@@ -109,7 +107,7 @@ namespace cubson.Generator
 						if(n.StartsWith(prefix) && n != prefix + mName.ToLower()) {
 							string name = n.Substring(prefix.Length);
 							MySQLParser parser2 = new MySQLParser(mDBprefix, mDirname, name);
-							DatabaseDataModel model2 = parser2.Parse("dsn", logger);
+							DatabaseDataModel model2 = parser2.Parse(XoopsUtils.GetDSN(), logger);
 							if(model2 != null) {
 								foreach(Field field in model2.Fields) {
 									if(field.Name == model.PrimaryKeys[0]) {

@@ -2,7 +2,6 @@ using System.IO;
 using ZendeNo.ExtoolsD;
 using ZendeNo.ExtoolsD.CUIFramework;
 using ZendeNo.ExtoolsD.Object;
-using cubson.Model;
 
 namespace cubson.Command.Parsing
 {

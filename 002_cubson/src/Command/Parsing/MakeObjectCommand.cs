@@ -1,8 +1,6 @@
 using System;
 using ZendeNo.ExtoolsD;
 using ZendeNo.ExtoolsD.Generator;
-using ZendeNo.ExtoolsD.Command.Parsing;
-using ZendeNo.ExtoolsD.Console;
 using ZendeNo.ExtoolsD.Object;
 
 namespace cubson.Command.Parsing

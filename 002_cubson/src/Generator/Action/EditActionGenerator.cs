@@ -1,5 +1,4 @@
 using System;
-using ZendeNo.ExtoolsD.Clarity;
 using ZendeNo.ExtoolsD.SourceTemplate;
 using ZendeNo.ExtoolsD.Generator;
 using ZendeNo.ExtoolsD.Object;
@@ -34,22 +33,22 @@ namespace cubson.Generator.Action
 
 			MethodTemplate methodTemplate;
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Private , false , "_getId" , paramVoid , "int" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PRIVATE , false , "_getId" , paramVoid , "int" );
 			// The request key is the lowercased first primary key, so a model with a composite key
 			// is fetched by its first column only.
 			methodTemplate.AppendCode( "return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0].ToLower() + "');" );
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Private , true , "_getHandler" , paramVoid , ucfirst( mDirname ) + "_" + ucfirst( mModel.Name)+ "Handler" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PRIVATE , true , "_getHandler" , paramVoid , ucfirst( mDirname ) + "_" + ucfirst( mModel.Name)+ "Handler" );
 			methodTemplate.AppendCode( "$handler =& $this->mAsset->getObject('handler', '{Name}');" );
 			methodTemplate.AppendCode( "return $handler;" );
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Private , false , "_setupActionForm" , paramVoid , "void" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PRIVATE , false , "_setupActionForm" , paramVoid , "void" );
 			// The admin flag picks the admin variant of the form; the last argument selects the
 			// edit mode of that form.
 			methodTemplate.AppendCode( "$this->mActionForm =& $this->mAsset->getObject('form', '{Name}'," + (IsAdmin ? "true" : "false") +",'edit');" );
 			methodTemplate.AppendCode( "$this->mActionForm->prepare();" );
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Protected , false , "executeViewInput" , paramView , "void" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PROTECTED , false , "executeViewInput" , paramView , "void" );
 			// Admin templates use the bare name, while public ones are prefixed with the module
 			// dirname, e.g. "mymod_" plus the "{_name_}_edit.html" part.
 			methodTemplate.AppendCode( "$render->setTemplateName(" + (IsAdmin ? "'" : "$this->mAsset->mDirname . '_") +  "{_name_}"+ "_edit.html');");
@@ -62,7 +61,7 @@ namespace cubson.Generator.Action
 			// because that method is still the current template here.
 			foreach ( Property prop in mModel.Properties)
 			{
-				if ( prop.Type == PropertyType.ObjectRef )
+				if ( prop.Type == PropertyType.MANY_TO_ONE )
 				{
 					methodTemplate.AppendBreak();
 					methodTemplate.AppendCode( "#cubson::entity_assign('"+ prop.EntityName+ "')" );
@@ -71,13 +70,13 @@ namespace cubson.Generator.Action
 
 			// Success and cancel forward to the list action, while error redirects there with a
 			// one-second delay and an update-failure message.
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Protected , false , "executeViewSuccess" , paramView , "void" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PROTECTED , false , "executeViewSuccess" , paramView , "void" );
 			methodTemplate.AppendCode( "$this->mRoot->mController->executeForward('./index.php?action={Name}List');" );
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Protected , false , "executeViewError" , paramView , "void" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PROTECTED , false , "executeViewError" , paramView , "void" );
 			methodTemplate.AppendCode( "$this->mRoot->mController->executeRedirect('./index.php?action={Name}List', 1, _MD_{DIRNAME}_ERROR_DBUPDATE_FAILED);" );
 
-			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.Protected , false , "executeViewCancel" , paramView , "void" );
+			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PROTECTED , false , "executeViewCancel" , paramView , "void" );
 			methodTemplate.AppendCode( "$this->mRoot->mController->executeForward('./index.php?action={Name}List');" );
 
 		}

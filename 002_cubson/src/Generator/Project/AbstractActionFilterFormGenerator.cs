@@ -1,9 +1,7 @@
 using System;
 using cubson.Config;
 using ZendeNo.ExtoolsD;
-using ZendeNo.ExtoolsD.Extractor;
 using ZendeNo.ExtoolsD.Generator;
-using ZendeNo.ExtoolsD.Model;
 using ZendeNo.ExtoolsD.Object;
 using ZendeNo.ExtoolsD.SourceTemplate;
 
@@ -67,10 +65,10 @@ namespace cubson.Generator.Project
 			}
 			constructor.AppendCode(");");
 			
-			MethodTemplate getDefaultSortKey = new MethodTemplate(cls, AccessLevel.Protected, false, "getDefaultSortKey", "");
+			MethodTemplate getDefaultSortKey = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "getDefaultSortKey", "");
 			getDefaultSortKey.AppendCode("return {NAME}_SORT_KEY_DEFAULT;");
 			
-			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.Protected, false, "fetch", "");
+			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "fetch", "");
 			fetch.AppendCode("parent::fetch();");
 			
 			foreach (Field field in mModel.Fields) {

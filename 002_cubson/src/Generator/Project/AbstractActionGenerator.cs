@@ -1,9 +1,7 @@
 using System;
 using cubson.Config;
 using ZendeNo.ExtoolsD;
-using ZendeNo.ExtoolsD.Extractor;
 using ZendeNo.ExtoolsD.Generator;
-using ZendeNo.ExtoolsD.Model;
 using ZendeNo.ExtoolsD.Object;
 using ZendeNo.ExtoolsD.SourceTemplate;
 
@@ -60,20 +58,20 @@ namespace cubson.Generator.Project
 			
 			// The constructor fills mRoot first, then mModule from mRoot's context, then mAsset
 			// from mModule, so the three lines must keep this order.
-			MethodTemplate constructor = new MethodTemplate(cls, AccessLevel.Public,false, cls.GetClassName(), emptyParams, "void");
+			MethodTemplate constructor = new MethodTemplate(cls, AccessLevel.PUBLIC,false, cls.GetClassName(), emptyParams, "void");
 			constructor.AppendCode("$this->mRoot =& XCube_Root::getSingleton();");
 			constructor.AppendCode("$this->mModule =& $this->mRoot->mContext->mModule;");
 			constructor.AppendCode("$this->mAsset =& $this->mModule->mAssetManager;");
 			
-			MethodTemplate prepare = new MethodTemplate(cls, AccessLevel.Public, false, "prepare", emptyParams, "bool");
+			MethodTemplate prepare = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "prepare", emptyParams, "bool");
 			prepare.AppendCode("return true;");
 			
-			MethodTemplate privilege = new MethodTemplate(cls, AccessLevel.Public, false, "hasPermission", emptyParams, "bool");
+			MethodTemplate privilege = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "hasPermission", emptyParams, "bool");
 			privilege.AppendCode("return true;");
 			
-			MethodTemplate getDefaultView = new MethodTemplate(cls, AccessLevel.Public, false, "getDefaultView", emptyParams, "Enum");
+			MethodTemplate getDefaultView = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getDefaultView", emptyParams, "Enum");
 			getDefaultView.AppendCode("return {DIRNAME}_FRAME_VIEW_NONE;");
-			MethodTemplate execute = new MethodTemplate(cls, AccessLevel.Public, false, "execute", emptyParams, "Enum");
+			MethodTemplate execute = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "execute", emptyParams, "Enum");
 			execute.AppendCode("return {DIRNAME}_FRAME_VIEW_NONE;");
 			
 			ParamType[] viewExecParam = new ParamType[1];
@@ -81,12 +79,12 @@ namespace cubson.Generator.Project
 			// The leading "&$" becomes part of the parameter name, so the PHP receives the render
 			// target by reference.
 			viewExecParam[0].name = "&$render";
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewSuccess", viewExecParam, "void"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewError", viewExecParam, "void"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewIndex", viewExecParam, "void"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewInput", viewExecParam, "void"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewPreview", viewExecParam, "void"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Public, false, "executeViewCancel", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewSuccess", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewError", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewIndex", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewInput", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewPreview", viewExecParam, "void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PUBLIC, false, "executeViewCancel", viewExecParam, "void"));
 			
 			return cls;
 		}

@@ -40,16 +40,16 @@ namespace cubson.Generator.Project
 			cls.AddProperty(new PropertyTemplate("mSort", "0", "Enum"));
 			cls.AddProperty(new PropertyTemplate("mSortKeys", "array()", "string[]"));
 			cls.AddProperty(new PropertyTemplate("mNavi", "null", "XCube_PageNavigator"));
-			cls.AddProperty(new PropertyTemplate("_mHandler", "null", "XoopsObjectGenericHandler", AccessLevel.Protected));
-			cls.AddProperty(new PropertyTemplate("_mCriteria", "null", "Criteria", AccessLevel.Protected));
+			cls.AddProperty(new PropertyTemplate("_mHandler", "null", "XoopsObjectGenericHandler", AccessLevel.PROTECTED));
+			cls.AddProperty(new PropertyTemplate("_mCriteria", "null", "Criteria", AccessLevel.PROTECTED));
 
 			// The bool argument marks the method abstract; _getId has a body and _getHandler does
 			// not.
-			cls.AddMethod(new MethodTemplate(AccessLevel.Protected, false, "_getId", voidParam, "int"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.Protected, true, "_getHandler", voidParam, "XoopsObjectGenericHandler"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getId", voidParam, "int"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", voidParam, "XoopsObjectGenericHandler"));
 			
 			//コンストラクタ
-			MethodTemplate construct = new MethodTemplate(cls, AccessLevel.Public, false, cls.GetClassName(), voidParam, "void");
+			MethodTemplate construct = new MethodTemplate(cls, AccessLevel.PUBLIC, false, cls.GetClassName(), voidParam, "void");
 			// The criteria exists from construction, so subclasses can add conditions before
 			// getCriteria is called.
 			construct.AppendCode("$this->_mCriteria = new CriteriaCompo();");
@@ -61,7 +61,7 @@ namespace cubson.Generator.Project
 			navHndParam[1].type = "XoopsObjectGenericHandler";
 			navHndParam[1].name = "&$handler";
 
-			MethodTemplate prepare = new MethodTemplate(cls, AccessLevel.Public, false, "prepare", navHndParam, "void");
+			MethodTemplate prepare = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "prepare", navHndParam, "void");
 			prepare.AppendCode("$this->mNavi =& $navi;");
 			prepare.AppendCode("$this->_mHandler =& $handler;");
 			prepare.AppendBreak();
@@ -74,12 +74,12 @@ namespace cubson.Generator.Project
 			totalParam[0].type = "int";
 			totalParam[0].name = "&$total";
 
-			MethodTemplate getTotal = new MethodTemplate(cls, AccessLevel.Public, false, "getTotalItems", totalParam, "void");
+			MethodTemplate getTotal = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getTotalItems", totalParam, "void");
 			// Counts with getCriteria(), so the total uses the same conditions as the listed rows.
 			getTotal.AppendCode("$total = $this->_mHandler->getCount($this->getCriteria());");
 
 			//fetchSort
-			MethodTemplate fetchSort = new MethodTemplate(cls, AccessLevel.Protected, false, "fetchSort", voidParam, "void");
+			MethodTemplate fetchSort = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "fetchSort", voidParam, "void");
 			fetchSort.AppendCode("$root =& XCube_Root::getSingleton();");
 			// The request name carries the navigator prefix, so several lists on one page keep
 			// separate sort values.
@@ -97,18 +97,18 @@ namespace cubson.Generator.Project
 			fetchSort.AppendCode("$this->mNavi->mSort[$this->mNavi->mPrefix . 'sort'] = $this->mSort;");
 
 			//fetch
-			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.Public, false, "fetch", voidParam, "void");
+			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "fetch", voidParam, "void");
 			fetch.AppendCode("$this->mNavi->fetch();");
 			// The navigator fetches first because fetchSort reads its prefix.
 			fetch.AppendCode("$this->fetchSort();");
 
 			//getSort
-			MethodTemplate sort = new MethodTemplate(cls, AccessLevel.Public, false, "getSort", voidParam, "Enum");
+			MethodTemplate sort = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getSort", voidParam, "Enum");
 			sort.AppendCode("$sortkey = abs($this->mSort);");
 			sort.AppendCode("return $this->mSortKeys[$sortkey];");
 
 			//getOrder
-			MethodTemplate order = new MethodTemplate(cls, AccessLevel.Public, false, "getOrder", voidParam, "Enum");
+			MethodTemplate order = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getOrder", voidParam, "Enum");
 			order.AppendCode("return ($this->mSort < 0) ? 'desc' : 'asc';");
 
 			//getCriteria
@@ -120,7 +120,7 @@ namespace cubson.Generator.Project
 			criteriaParam[1].name = "$limit";
 			criteriaParam[1].defaultValue = "null";
 
-			MethodTemplate criteria = new MethodTemplate(cls, AccessLevel.Public, true, "getCriteria", criteriaParam, "Criteria");
+			MethodTemplate criteria = new MethodTemplate(cls, AccessLevel.PUBLIC, true, "getCriteria", criteriaParam, "Criteria");
 			// Null means "use the navigator's paging"; e.g. getCriteria(0, 0) sets start 0 and
 			// limit 0 instead.
 			criteria.AppendCode("$t_start = ($start === null) ? $this->mNavi->getStart() : intval($start);");

@@ -42,18 +42,18 @@ namespace cubson.Generator.Project
             cls.AddProperty(new PropertyTemplate("mFilter", "null", modifydir + "_AbstractFilterForm"));
 
             // A leading "&" on the return type marks a PHP return by reference.
-            cls.AddMethod(new MethodTemplate(AccessLevel.Protected, true, "_getHandler", dummyParam, "&XoopsObjectGenericHandler"));
-            cls.AddMethod(new MethodTemplate(AccessLevel.Protected, true, "_getFilterForm", dummyParam, "&" + modifydir + "_AbstractFilterForm"));
-            cls.AddMethod(new MethodTemplate(AccessLevel.Protected, false, "_getBaseUrl", dummyParam, "string"));
+            cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", dummyParam, "&XoopsObjectGenericHandler"));
+            cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getFilterForm", dummyParam, "&" + modifydir + "_AbstractFilterForm"));
+            cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getBaseUrl", dummyParam, "string"));
 
-            MethodTemplate method = new MethodTemplate(cls, AccessLevel.Protected, true, "_getPageNavi", dummyParam, "&XCube_PageNavigator");
+            MethodTemplate method = new MethodTemplate(cls, AccessLevel.PROTECTED, true, "_getPageNavi", dummyParam, "&XCube_PageNavigator");
 
             method.AppendCode("$navi = new XCube_PageNavigator($this->_getBaseUrl(), XCUBE_PAGENAVI_START);");
 
             method.AppendCode("return $navi;");
 
             //デフォルトインデックスの実行
-            MethodTemplate defaultView = new MethodTemplate(cls, AccessLevel.Public, false, "getDefaultView", dummyParam, "Enum");
+            MethodTemplate defaultView = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getDefaultView", dummyParam, "Enum");
 
             // The filter is fetched before getCriteria, so sort and paging from the request are
             // already in the criteria used for getObjects.
@@ -67,7 +67,7 @@ namespace cubson.Generator.Project
             defaultView.AppendCode("return {DIRNAME}_FRAME_VIEW_INDEX;");
 
             //実行
-            MethodTemplate exec = new MethodTemplate(cls, AccessLevel.Public, false, "execute", dummyParam, "Enum");
+            MethodTemplate exec = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "execute", dummyParam, "Enum");
 
             exec.AppendCode("return $this->getDefaultView();");
 

@@ -65,7 +65,7 @@ namespace cubson.Generator.Project
 
 			MethodTemplate method = new MethodTemplate(
 				cls,
-				AccessLevel.PROTECTED_METHOD,
+				AccessLevel.PROTECTED,
 				false,
 				"prepare",
 				ppt1,
@@ -109,7 +109,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PROTECTED_METHOD,
+				AccessLevel.PROTECTED,
 				false,
 				"renderBlock",
 				ppt2,
@@ -120,7 +120,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PROTECTED_METHOD,
+				AccessLevel.PROTECTED,
 				false,
 				"renderTheme",
 				ppt2,
@@ -164,7 +164,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PROTECTED_METHOD,
+				AccessLevel.PROTECTED,
 				false,
 				"renderMain",
 				ppt2,
@@ -207,7 +207,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"getOverrideFileInfo",
 				ppt4,
@@ -348,7 +348,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"modifierTheme",
 				ppt5,
@@ -372,7 +372,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"functionStylesheet",
 				ppt6,

@@ -39,12 +39,12 @@ namespace cubson.Generator.Project
             tClass.AddProperty(new PropertyTemplate("_mCache",
                 "array()",
                 "object[][]",
-                AccessLevel.Private
+                AccessLevel.PRIVATE
             ));
 
             MethodTemplate tConstructor = new MethodTemplate(
                 tClass,
-                AccessLevel.Protected,
+                AccessLevel.PROTECTED,
                 false,
                 tClass.GetClassName(),
                 new ParamType[]{
@@ -61,7 +61,7 @@ namespace cubson.Generator.Project
             // same class can serve several copies of a module.
             MethodTemplate tInstance = new MethodTemplate(
                 tClass,
-                AccessLevel.Protected,
+                AccessLevel.PROTECTED,
                 true,
                 "getInstance",
                 new ParamType[]{
@@ -91,7 +91,7 @@ namespace cubson.Generator.Project
 
             MethodTemplate tRoleName = new MethodTemplate(
                 tClass,
-                AccessLevel.Protected,
+                AccessLevel.PROTECTED,
                 false,
                 "getRoleName",
                 new ParamType[]{
@@ -128,7 +128,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getObject()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Protected,
+                AccessLevel.PROTECTED,
                 true,
                 "getObject",
                 new ParamType[]{
@@ -187,7 +187,7 @@ namespace cubson.Generator.Project
         private MethodTemplate fallbackCreate()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 true,
                 "_fallbackCreate",
                 new ParamType[]{
@@ -273,7 +273,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getFilterName()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_getFilterName",
                 new ParamType[]{
@@ -305,7 +305,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getActionFormName()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_getActionFormName",
                 new ParamType[]{
@@ -340,7 +340,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getHandlerName()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_getHandlerName",
                 new ParamType[]{
@@ -364,7 +364,7 @@ namespace cubson.Generator.Project
         private MethodTemplate loadClassFile()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_loadClassFile",
                 new ParamType[]{
@@ -393,7 +393,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getPublicPath()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_getPublicPath",
                 new ParamType[]{
@@ -411,7 +411,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getTrustPath()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.Private,
+                AccessLevel.PRIVATE,
                 false,
                 "_getTrustPath",
                 new ParamType[]{

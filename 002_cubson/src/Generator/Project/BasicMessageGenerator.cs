@@ -32,10 +32,10 @@ namespace cubson.Generator.Project {
 			
 			// Warning mode stays pushed while all three catalogs are loaded, and PopMode must
 			// balance this push.
-			logger.PushMode(LoggerMode.Warning);
+			logger.PushMode(LoggerMode.INVISIBLE_ERROR);
 			// GetCollection loads the validation catalog for this root path and module; messages
 			// added below are merged into it before Save.
-			validation = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Validation, logger);
+			validation = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Main, logger);
 
 			///////////////////////
 			/// エラーメッセージ
@@ -109,7 +109,7 @@ namespace cubson.Generator.Project {
 
 			// The install catalog is a separate file from validation, built the same way with the
 			// "install" group.
-			install = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Install, logger);
+			install = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Modinfo, logger);
 			
 			///////////////////////
 			/// インストール時のエラー
@@ -344,7 +344,7 @@ namespace cubson.Generator.Project {
 			install.Save(logger);
 
 			// The message catalog gets no new entries; it is only loaded and saved.
-			message = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Message, logger);
+			message = LegacyMessageCollection.GetCollection(mXoopsRootPath, mDirname, LegacyMessageCollection.CatalogType.Admin, logger);
 			// The mode is popped after loading the last catalog, so the final Save runs in the
 			// logger's previous mode.
 			logger.PopMode();

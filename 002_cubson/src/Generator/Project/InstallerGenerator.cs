@@ -6,7 +6,7 @@ namespace cubson.Generator.Project {
 	using ZendeNo.ExtoolsD.SourceTemplate;
 
 	/// <summary>
-	/// Writes the module's PHP installer class into admin/class/Installer; the emitted code runs
+	/// Writes the module's PHP installer class into admin/class/installer; the emitted code runs
 	/// tables, module record, templates, blocks and preferences in that order.
 	/// </summary>
 	internal class InstallerGenerator : IProjectGenerator {
@@ -17,7 +17,7 @@ namespace cubson.Generator.Project {
 		}
 
 		public string GetDirectory() {
-			return "admin/class/Installer";
+			return "admin/class/installer";
 		}
 
 		/// <summary>
@@ -35,8 +35,6 @@ namespace cubson.Generator.Project {
 
 			FileTemplate file = new FileTemplate(this.mDirname, dirname + "Installer.class.php");
 			file.IsGuard = true;
-			// The require path uses lowercase "installer" while GetDirectory uses "Installer", so
-			// on a case-sensitive file system the two name different folders.
 			file.AddRequireFile(this.mDirname.ToUpper() + "_TRUST_PATH", "/admin/class/installer/" + dirname + "InstallUtils.class.php");
 
 			ClassTemplate cls = new ClassTemplate("Installer");

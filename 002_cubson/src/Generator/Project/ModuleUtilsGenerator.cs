@@ -41,10 +41,10 @@ namespace cubson.Generator.Project
             param0[1].name = "$optional";
             param0[1].defaultValue = "false";
 
-            // AccessLevel.NONE with true makes this a static helper; getEnv is generated
+            // AccessLevel.STATIC with true makes this a static helper; getEnv is generated
             // non-static, yet the module controller calls it as {Dirname}_Utils::getEnv.
             MethodTemplate mt0 = new MethodTemplate(ct,
-                    AccessLevel.NONE,
+                    AccessLevel.STATIC,
                     true,
                     "getXoopsHandler",
                     param0,
@@ -61,7 +61,7 @@ namespace cubson.Generator.Project
             param1[1].name = "$dirname";
 
             MethodTemplate mt1 = new MethodTemplate(ct,
-                    AccessLevel.NONE,
+                    AccessLevel.STATIC,
                     true,
                     "getModuleHandler",
                     param1,
@@ -76,7 +76,7 @@ namespace cubson.Generator.Project
             param2[0].name = "$key";
 
             MethodTemplate mt2 = new MethodTemplate(ct,
-                    AccessLevel.NONE,
+                    AccessLevel.STATIC,
                     false,
                     "getEnv",
                     param2,

@@ -55,7 +55,7 @@ namespace cubson.Generator.Project
 
 			MethodTemplate method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"prepare",
 				pt,
@@ -72,7 +72,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"_setup",
 				noParam,
@@ -86,7 +86,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PROTECTED_METHOD,
+				AccessLevel.PROTECTED,
 				false,
 				"preBlockFilter",
 				noParam,
@@ -107,7 +107,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"getManager",
 				pt,
@@ -125,7 +125,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"getModule",
 				pt,
@@ -148,7 +148,7 @@ namespace cubson.Generator.Project
 
 			method = new MethodTemplate(
 				cls,
-				AccessLevel.PUBLIC_METHOD,
+				AccessLevel.PUBLIC,
 				false,
 				"getBlock",
 				pt,

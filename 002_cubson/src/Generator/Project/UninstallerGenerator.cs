@@ -18,7 +18,7 @@ namespace cubson.Generator.Project
 
         public string GetDirectory()
         {
-            return "admin/class/Installer";
+            return "admin/class/installer";
         }
         public void Generate(String basePath, Logger logger)
         {
@@ -45,13 +45,13 @@ namespace cubson.Generator.Project
             uninstallClass.AddProperty(
                 new PropertyTemplate("mLog", "null", "Legacy_ModuleInstallLog"));
             uninstallClass.AddProperty(
-                new PropertyTemplate("_mForceMode", "false", "bool", AccessLevel.Protected));
+                new PropertyTemplate("_mForceMode", "false", "bool", AccessLevel.PROTECTED));
             uninstallClass.AddProperty(
-                new PropertyTemplate("_mXoopsModule", "null", "XoopsModule", AccessLevel.Protected));
+                new PropertyTemplate("_mXoopsModule", "null", "XoopsModule", AccessLevel.PROTECTED));
 
             MethodTemplate constructTemplate = new MethodTemplate(
                 uninstallClass, 
-                AccessLevel.Public, 
+                AccessLevel.PUBLIC, 
                 false,
                 uninstallClass.GetClassName(), 
                 voidParam, 
@@ -64,7 +64,7 @@ namespace cubson.Generator.Project
             MethodTemplate xoopsModuleTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Public, 
+                    AccessLevel.PUBLIC, 
                     false,
                     "setCurrentXoopsModule", 
                     xoopsModuleParam, 
@@ -77,7 +77,7 @@ namespace cubson.Generator.Project
             MethodTemplate forceTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Public, 
+                    AccessLevel.PUBLIC, 
                     false,
                     "setForceMode", 
                     forceParam, 
@@ -87,7 +87,7 @@ namespace cubson.Generator.Project
             MethodTemplate moduleTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_uninstallModule", 
                     voidParam, 
@@ -108,7 +108,7 @@ namespace cubson.Generator.Project
             MethodTemplate tablesTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_uninstallTables", 
                     voidParam, 
@@ -157,7 +157,7 @@ namespace cubson.Generator.Project
             MethodTemplate templateFilesTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_uninstallTemplates", 
                     voidParam, 
@@ -167,7 +167,7 @@ namespace cubson.Generator.Project
             MethodTemplate blocksTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_uninstallBlocks", 
                     voidParam, 
@@ -193,7 +193,7 @@ namespace cubson.Generator.Project
             MethodTemplate preferencesTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_uninstallPreferences", 
                     voidParam, 
@@ -203,7 +203,7 @@ namespace cubson.Generator.Project
             MethodTemplate processReportTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Protected, 
+                    AccessLevel.PROTECTED, 
                     false,
                     "_processReport", 
                     voidParam, 
@@ -241,7 +241,7 @@ namespace cubson.Generator.Project
             MethodTemplate executeTemplate 
                 = new MethodTemplate(
                     uninstallClass, 
-                    AccessLevel.Public, 
+                    AccessLevel.PUBLIC, 
                     false,
                     "executeUninstall", 
                     voidParam, 

@@ -18,7 +18,7 @@ namespace cubson.Generator.Project
 
 		public string GetDirectory ()
 		{
-			return "admin/class/Installer";
+			return "admin/class/installer";
 		}
 
 		/// <summary>

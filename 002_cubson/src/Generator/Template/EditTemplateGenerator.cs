@@ -81,7 +81,7 @@ namespace cubson.Generator.Template
 						Property property = mModel.GetPropertyByKey(field.Name);
 						// A field that maps to an entity-object property becomes a select filled
 						// from $<EntityName>Arr, which the action must assign.
-						if(property.Type == PropertyType.ENTITY_OBJECTS) {
+						if(property.Type == PropertyType.MANY_TO_ONE) {
 							bSelect = true;
 							mFile.AppendCode("      <select name=\"" + field.Name + "\">");
 							mFile.AppendCode("        #cubson::html_options('" + property.EntityName + "', $" + property.EntityName + "Arr, $actionForm->get('" + field.Name + "'))");
@@ -98,7 +98,7 @@ namespace cubson.Generator.Template
 					bool bSelect = false;
 					if(mModel.GetPropertyByKey(field.Name) != null) {
 						Property property = mModel.GetPropertyByKey(field.Name);
-						if(property.Type == PropertyType.ENTITY_OBJECTS) {
+						if(property.Type == PropertyType.MANY_TO_ONE) {
 							bSelect = true;
 							mFile.AppendCode("      <select name=\"" + field.Name + "\">");
 							mFile.AppendCode("        #cubson::html_options('" + property.EntityName + "', $" + property.EntityName + "Arr, $actionForm->get('" + field.Name + "'))");

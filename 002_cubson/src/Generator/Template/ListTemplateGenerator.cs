@@ -100,7 +100,7 @@ namespace cubson.Generator.Template
 			mFile.AppendCode("          <td>");
 			
 			foreach (Property property in mModel.Properties) {
-				if (property.Type == PropertyType.Many2One) {
+				if (property.Type == PropertyType.MANY_TO_ONE) {
 					// Each many-to-one property adds a link to the parent entity's list, filtered
 					// by the key value. The filter form picks up that request value.
 					mFile.AppendCode("            <a href=\"./index.php?action=" + ucfirst(property.EntityName) + "List&amp;" + property.Key + "=<{$obj->get('"+property.Key+"')|escape}>\"><{$smarty.const._MD_{DIRNAME}_LANG_"+property.EntityName.ToUpper()+"_LIST}></a>");

@@ -1,5 +1,4 @@
 using ZendeNo.ExtoolsD.Object;
-using ZendeNo.ExtoolsD.Generator.TextGenerator;
 using System.Collections.Generic;
 using ZendeNo.ExtoolsD;
 
