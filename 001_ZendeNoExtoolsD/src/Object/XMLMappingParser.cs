@@ -59,7 +59,8 @@ namespace ZendeNo.ExtoolsD.Object{
 			Field field = new Field();
 			field.Name = node.GetAttribute("column");
 			field.Type = LegacyUtils.ConvertStringTYPE(node.GetAttribute("type"));
-			field.Required = node.GetAttribute("not-null") == "true";
+			// A primary key is never null, so the id needs no not-null attribute.
+			field.Required = node.Name == "id" || node.GetAttribute("not-null") == "true";
 			if(node.HasAttribute("length")){
 				field.Length = uint.Parse(node.GetAttribute("length"));
 			}
