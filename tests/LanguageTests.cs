@@ -9,17 +9,10 @@ namespace CubsonTests
 {
 	public class LanguageTests
 	{
-		private static Site MakeProject()
-		{
-			Site site = new Site();
-			site.Run("makeproject mymod");
-			return site;
-		}
-
 		[Fact]
 		public void AddLangAddsTheConstantToEachLanguage()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("addlang lang user_name");
 				foreach(string lang in new string[]{ "english", "ja_utf8", "japanese" })
@@ -34,7 +27,7 @@ namespace CubsonTests
 		[Fact]
 		public void RenameLangRenamesInPlace()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("addlang lang user_name");
 				site.Run("renamelang lang user_name lang family_name");
@@ -48,7 +41,7 @@ namespace CubsonTests
 		[Fact]
 		public void RmLangRemovesAndTwoSwitchesChangeNothing()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("addlang lang user_name");
 				string before = site.TrustFile("language/english/admin.php");
@@ -63,7 +56,7 @@ namespace CubsonTests
 		[Fact]
 		public void MakeProjectWritesTheJapaneseCatalogsInTheirEncodings()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				string dir = site.Trust + "/modules/mymod/language/";
 				byte[] utf8 = File.ReadAllBytes(dir + "ja_utf8/main.php");

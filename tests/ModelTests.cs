@@ -11,13 +11,6 @@ namespace CubsonTests
 	/// </summary>
 	public class ModelTests
 	{
-		private static Site MakeProject()
-		{
-			Site site = new Site();
-			site.Run("makeproject mymod");
-			return site;
-		}
-
 		private static bool Exists(Site site, string path)
 		{
 			return File.Exists(site.Trust + "/modules/mymod/" + path);
@@ -26,7 +19,7 @@ namespace CubsonTests
 		[Fact]
 		public void MakeObjectXmlCachesTheTableAndMakeObjectWritesTheClass()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("makeobjectxml item");
 				string xml = File.ReadAllText(site.Root + "/modules/mymod/.xml/data/item.cbs.xml");
@@ -41,7 +34,7 @@ namespace CubsonTests
 		[Fact]
 		public void MakeFilterAndMakeActionWriteTheirClasses()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("makefilter item");
 				Assert.True(Exists(site, "forms/ItemFilterForm.class.php"));
@@ -62,7 +55,7 @@ namespace CubsonTests
 		[Fact]
 		public void MakeFormXmlThenMakeFormWriteTheForms()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("makeformxml edit item");
 				site.Run("makeformxml delete item");
@@ -76,7 +69,7 @@ namespace CubsonTests
 		[Fact]
 		public void MakeTemplateListsTheTemplatesAndOptimizeRebuildsTheList()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				foreach(string pattern in new string[]{ "list", "edit", "delete", "view" })
 				{
@@ -96,7 +89,7 @@ namespace CubsonTests
 		[Fact]
 		public void WizardRunsTheWholeChain()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("wizard item");
 				foreach(string path in new string[]{ "class/handler/Item.class.php", "forms/ItemEditForm.class.php",
@@ -110,7 +103,7 @@ namespace CubsonTests
 		[Fact]
 		public void AWrongPatternOrAnUnknownTableIsAnError()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				bool ok;
 				Assert.Contains("The pattern you specified is a wrong.", site.Run("maketemplate foo item", out ok));
@@ -124,7 +117,7 @@ namespace CubsonTests
 		[Fact]
 		public void TheMappingFileReadsBackAsTheModelAndIsPreferred()
 		{
-			using(Site site = MakeProject())
+			using(Site site = Site.WithProject())
 			{
 				site.Run("makeobjectxml item");
 				string path = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";

@@ -31,6 +31,16 @@ namespace CubsonTests
 		}
 
 		/// <summary>
+		/// A site where makeproject made the module mymod.
+		/// </summary>
+		public static Site WithProject()
+		{
+			Site site = new Site();
+			site.Run("makeproject mymod");
+			return site;
+		}
+
+		/// <summary>
 		/// Runs one command line and returns what it printed; ok is the shell's result.
 		/// </summary>
 		public string Run(string line, out bool ok)
