@@ -6,7 +6,7 @@ namespace cubson
 	/// <summary>
 	/// コマンドラインの基底クラス
 	/// </summary>
-	class CubsonCommand
+	class CubsonCommand : ZendeNo.ExtoolsD.CUIFramework.ICommand
 	{
 		/// <summary>
 		/// コマンドラインの引数
@@ -53,6 +53,12 @@ namespace cubson
 		/// </summary>
 		protected string mBoolFlag = "";
 
+		/// <summary>
+		/// シェルとそのログ
+		/// </summary>
+		protected ZendeNo.ExtoolsD.CUIFramework.CUI mCui;
+		protected ZendeNo.ExtoolsD.Logger mLogger;
+
 		public CubsonCommand()
 		{
 			mXoopsRootPath = null;
@@ -61,6 +67,30 @@ namespace cubson
 			// later command in the same process.
 			mLog     = CommandLog.getSingleton();
 			mArgs    = new List<string>();
+		}
+
+		public void SetCUI(ZendeNo.ExtoolsD.CUIFramework.CUI cui) {
+			mCui = cui;
+		}
+
+		public void SetLogger(ZendeNo.ExtoolsD.Logger logger) {
+			mLogger = logger;
+		}
+
+		/// <summary>
+		/// XOOPS_ROOT_PATH は run が調べる
+		/// </summary>
+		public bool IsPrecondition() {
+			return true;
+		}
+
+		/// <summary>
+		/// シェルからの実行。失敗はシェルのログにも残す
+		/// </summary>
+		public void Run(string[] args) {
+			if (!run(args)) {
+				mLogger.AddError(CubStrings.Error);
+			}
 		}
 
 		/// <summary>
@@ -171,6 +201,7 @@ namespace cubson
 			mXoopsRootPath = Environment.GetEnvironmentVariable("XOOPS_ROOT_PATH");
 			if (mXoopsRootPath == null || mXoopsRootPath == null || mXoopsRootPath.Length <= 0) {
 				mLog.Add(new CommandErrorMessage(CubStrings.Error_YouHaveToSetXOOPS_ROOT_PATH));
+				mLog.displayError();
 				return false;
 			}
 			

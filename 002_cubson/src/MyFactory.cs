@@ -74,6 +74,38 @@ namespace cubson
 				case "optimize-templatelist":
 					return new OptimizeTemplateList();
 
+				case "export-lang":
+				case "exportlang":
+					return new ExportlangCommand();
+
+				case "import-lang":
+				case "importlang":
+					return new ImportlangCommand();
+
+				case "parse-lang":
+				case "parselang":
+					return new ParseLangCommand();
+
+				case "extract-object":
+				case "extractobject":
+					return new ExtractObjectCommand();
+
+				case "check-catalog":
+				case "checkcatalog":
+					return new CheckCatalogCommand();
+
+				case "check-active-catalog":
+				case "checkactivecatalog":
+					return new CheckActiveCatalogCommand();
+
+				case "code-snippet":
+				case "codesnippet":
+					return new MacroSnippetCommand();
+
+				case "update-profile":
+				case "updateprofile":
+					return new UpdateProfileCommand();
+
                 // Null means an unknown command name, and the caller must handle it.
                 default:
                     return null;

@@ -66,7 +66,10 @@ namespace cubson
 								"\tmakeobject, makeobjectxml",
 								"\tmakeaction, makefilter, makeformxml, makeform",
 								"\tmaketemplate, optimize-templatelist",
-								"\twizard"
+								"\twizard",
+								"\texportlang, importlang, parselang",
+								"\textractobject, checkcatalog, checkactivecatalog",
+								"\tcode-snippet, updateprofile"
 							};
 			return help;
 		}
