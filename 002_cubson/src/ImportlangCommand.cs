@@ -87,7 +87,8 @@ namespace cubson {
 			
 			string type;
 			while(reader.Read()) {
-				if(reader.NodeType == XmlNodeType.Element && reader.LocalName.Equals("catalog")) {
+				// An empty catalog has no end tag, so readCatalog would swallow the next catalog.
+				if(reader.NodeType == XmlNodeType.Element && reader.LocalName.Equals("catalog") && !reader.IsEmptyElement) {
 					type = "";
 					
 					try{

@@ -90,7 +90,7 @@ namespace cubson.Snippet
 
             if ( isMapped == false ) {
                 string prefix = XoopsUtils.ParseMainFile ( XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX" );
-                parser = new MySQLParser ( prefix, name );
+                parser = new MySQLParser ( prefix, ModuleName, name );
             }
 
             return parser.Parse ( null );

@@ -85,13 +85,13 @@ namespace cubson.Snippet
                     {
                         snippet.XoopsRootPath = mXoopsRootPath;
                         snippet.ModuleName = mModuleName;
-                        if (!Remove)
-                        {
-                            payload.Add(operationCommentOut(code));
-                        }
                         string[] snippetCodes = snippet.getCodes();
                         if (snippetCodes != null && snippetCodes.Length > 0)
                         {
+                            if (!Remove)
+                            {
+                                payload.Add(operationCommentOut(code));
+                            }
                             foreach (string snippetCode in snippetCodes)
                             {
                                 payload.Add(ind + snippetCode);
