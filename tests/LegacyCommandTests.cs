@@ -72,6 +72,9 @@ namespace CubsonTests
 				File.WriteAllText(site.Root + "/edited.xml", File.ReadAllText(module + "language/language.xml").Replace(">Title<", ">Heading<"));
 				site.Run("importlang " + site.Root + "/edited.xml");
 				Assert.Contains("define('_AD_MYMOD_TITLE', \"Heading\");", File.ReadAllText(module + "language/english/admin.php"));
+				bool ok;
+				Assert.Contains("/nosuch.xml ... Not found", site.Run("importlang " + site.Root + "/nosuch.xml", out ok));
+				Assert.False(ok);
 			}
 		}
 
@@ -147,13 +150,18 @@ namespace CubsonTests
 		{
 			using(Site site = new Site())
 			{
+				Write(site, "actions/a.php", "");
 				string module = Write(site, "mymod.phpproj", "\"Files\"\n{\n    \"old.php\"\n}\n\"References\"\n{\n\"UserReference\" = \"x.php\"\n}\n\"End\"\n");
+				File.WriteAllText(site.Root + "/site.vsp", "\"Files\"\n{\n}\n");
 				site.Run("updateprofile vp2003 mymod.phpproj");
 				string project = File.ReadAllText(module + "mymod.phpproj");
 				Assert.Contains("\"UserReference\" = \"..\\\\..\\\\mainfile.php\"", project);
-				Assert.Contains("mymod.phpproj\"\n    {\n    \"ProjRelPath\" = \"T\"", project);
+				Assert.Contains("\n    \"mymod.phpproj\"\n    {\n    \"ProjRelPath\" = \"T\"", project);
+				Assert.Contains("\n    \"actions\\\\a.php\"\n", project);
 				Assert.DoesNotContain("old.php", project);
 				Assert.EndsWith("}\n\"End\"\n", project);
+				site.Run("updateprofile -r vp2003 site.vsp");
+				Assert.Contains("\n    \"modules\\\\mymod\\\\actions\\\\a.php\"\n", File.ReadAllText(site.Root + "/site.vsp"));
 				bool ok;
 				Assert.Contains("cubson updateprofile", site.Run("updateprofile vp2003", out ok));
 				Assert.False(ok);

@@ -75,7 +75,8 @@ namespace cubson {
 			XmlTextReader reader = null;
 
 			try {
-				reader = new XmlTextReader(fileName);
+				// The reader opens a file name only at its first Read, so the file is opened here.
+				reader = new XmlTextReader(System.IO.File.OpenRead(fileName));
 			} catch(System.IO.FileNotFoundException) {
 				this.mLog.AddError(fileName + " ... " + CubStrings.NotFound);
 				return false;

@@ -36,7 +36,7 @@ namespace cubson.Command
 			string type = Parameters[0];
 			string name = Parameters[1];
 
-			// With no switch the main language catalog is used; -a covers all catalogs.
+			// With no switch the main language catalog is used; -a selects the admin catalog.
 			LegacyMessageCollection.CatalogType catalogType = LegacyMessageCollection.CatalogType.Main;
 
 			if ( IsSwitch("a") ) 

@@ -87,6 +87,8 @@ namespace cubson.UpdateProfile
             {
                 root_path = mXoopsRootPath + "\\modules\\" + mModuleName;
             }
+            // The scan may join paths with '/' (Mono), so both sides use the format's '\\'.
+            root_path = root_path.Replace('/', '\\');
             if (!root_path.EndsWith("\\"))
             {
                 root_path = root_path + "\\";
@@ -99,7 +101,7 @@ namespace cubson.UpdateProfile
             {
                 // Paths outside root_path keep their full form, since Replace only strips the
                 // prefix where it occurs.
-                String xpath = path.Replace(root_path, "");
+                String xpath = path.Replace('/', '\\').Replace(root_path, "");
                 xpath = xpath.Replace("\\","\\\\");
 
 
