@@ -54,6 +54,15 @@ namespace CubsonTests
 		}
 
 		[Fact]
+		public void ALanguageFileWithoutAModuleRemovesWhatItAdded()
+		{
+			ZendeNo.ExtoolsD.Language.XoopsMainLanguageFile file = new ZendeNo.ExtoolsD.Language.XoopsMainLanguageFile("english");
+			file.AddMessage("lang", "title");
+			Assert.True(file.RemoveMessage("lang", "title"));
+			Assert.Equal(0, file.Catalog.Count);
+		}
+
+		[Fact]
 		public void MakeProjectWritesTheJapaneseCatalogsInTheirEncodings()
 		{
 			using(Site site = Site.WithProject())

@@ -49,7 +49,7 @@ namespace CubsonTests
 		{
 			using(Site site = new Site())
 			{
-				Write(site, "language/english/main.php", "_MD_MYMOD_TITLE=Title");
+				Write(site, "language/english/main.php", "<?php\ndefine(\n'_MD_MYMOD_SPLIT', 'x');\ndefine('_MD_MYMOD_TITLE', 'Title');\n");
 				string module = Write(site, "language/japanese/main.php", "_MD_MYMOD_TITLE=Daimei");
 				site.Run("exportlang");
 				string xml = File.ReadAllText(module + "language/language.xml");
@@ -84,7 +84,7 @@ namespace CubsonTests
 			using(Site site = new Site())
 			{
 				Write(site, "language/english/main.php", "_MD_MYMOD_TITLE=Title");
-				Write(site, "language/japanese/main.php", "_MD_MYMOD_TITLE=Daimei");
+				Write(site, "language/japanese/main.php", "_MD_MYMOD_TITLE=Say \"hi\" $a it\\'s");
 				string module = Write(site, "actions/a.php", "<?php echo _MD_MYMOD_TITLE . _MD_MYMOD_NEW_KEY . _AD_MYMOD_SAVE . _MD_OTHER_X;");
 				Assert.Contains("japanese / _AD_MYMOD_SAVE ... Added", site.Run("parselang actions/a.php"));
 				string main = File.ReadAllText(module + "language/english/main.php");
@@ -92,6 +92,7 @@ namespace CubsonTests
 				Assert.Contains("define('_MD_MYMOD_NEW_KEY', \"Mymod new key\");", main);
 				Assert.DoesNotContain("OTHER", main);
 				Assert.Contains("_AD_MYMOD_SAVE", File.ReadAllText(module + "language/japanese/admin.php"));
+				Assert.Contains("define('_MD_MYMOD_TITLE', \"Say \\\"hi\\\" \\$a it's\");", File.ReadAllText(module + "language/japanese/main.php"));
 			}
 		}
 

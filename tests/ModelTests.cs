@@ -28,6 +28,8 @@ namespace CubsonTests
 				string php = site.TrustFile("class/handler/Item.class.php");
 				Assert.Contains("class Mymod_ItemObject extends XoopsSimpleObject", php);
 				Assert.Contains("'title'", php);
+				site.Run("makeobjectxml state");
+				Assert.Contains("<property name=\"state\" type=\"XOBJ_DTYPE_STRING\" column=\"state\" not-null=\"true\" default=\"open\" />", File.ReadAllText(site.Root + "/modules/mymod/.xml/data/state.cbs.xml"));
 			}
 		}
 
@@ -171,6 +173,9 @@ namespace CubsonTests
 			Assert.Equal(XOBJ_DTYPE.BOOL, model.Attributes[3].Type);
 			Assert.Equal(255, model.Attributes[1].Length);
 			Assert.False(new MySQLTableParser("xoops", "mymod", "nosuch").Parse());
+			parser = new MySQLTableParser("xoops", "mymod", "state");
+			Assert.True(parser.Parse());
+			Assert.Equal(0, parser.getDataModel().Attributes[1].Length);
 		}
 	}
 }

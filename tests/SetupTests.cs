@@ -42,6 +42,24 @@ namespace CubsonTests
 			}
 		}
 
+		private class OptionCommand : ZendeNo.ExtoolsD.CUIFramework.CUICommand
+		{
+			public string Value;
+			public OptionCommand() { SetOptionNames("o"); }
+			public override bool IsPrecondition() { return true; }
+			protected override bool EnableRunCommand() { return true; }
+			protected override string[] GetHelp() { return new string[0]; }
+			protected override void RunCommand() { Value = GetOptionValue("o"); }
+		}
+
+		[Fact]
+		public void ANamedOptionGivenTwiceKeepsItsLastValue()
+		{
+			OptionCommand command = new OptionCommand();
+			command.Run(new string[]{ "-o", "a", "-o", "b" });
+			Assert.Equal("b", command.Value);
+		}
+
 		[Fact]
 		public void AnUnknownCommandFails()
 		{

@@ -39,7 +39,7 @@ namespace ZendeNo.ExtoolsD{
 			
 			FileStream fs = null;
 			try{
-				fs = new FileStream(filepath, FileMode.Open);
+				fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
 			}catch(FileNotFoundException){
 				return config;
 			}catch(System.Security.SecurityException){
@@ -50,28 +50,31 @@ namespace ZendeNo.ExtoolsD{
 			
 			StreamReader sr = new StreamReader(fs);
 			
-			string line;
+			try{
+				string line;
 			
-			while((line = sr.ReadLine()) != null){
-				int db_prefix_start = line.IndexOf("define('XOOPS_DB_PREFIX', '");
-				if(db_prefix_start >= 0){
-					string db_prefix = line.Substring(db_prefix_start);
-					int db_prefix_end = db_prefix.IndexOf("');");
-					int db_pre_start = "define('XOOPS_DB_PREFIX', '".Length;
-					config["XOOPS_DB_PREFIX"] = db_prefix.Substring(db_pre_start, db_prefix_end - db_pre_start);
-				}
+				while((line = sr.ReadLine()) != null){
+					int db_prefix_start = line.IndexOf("define('XOOPS_DB_PREFIX', '");
+					if(db_prefix_start >= 0){
+						string db_prefix = line.Substring(db_prefix_start);
+						int db_pre_start = "define('XOOPS_DB_PREFIX', '".Length;
+						int db_prefix_end = db_prefix.IndexOf("'", db_pre_start);
+						config["XOOPS_DB_PREFIX"] = db_prefix.Substring(db_pre_start, db_prefix_end - db_pre_start);
+					}
 				
-				int trust_path_start = line.IndexOf("define('XOOPS_TRUST_PATH', '");
-				if(trust_path_start >= 0){
-					string trust_path = line.Substring(trust_path_start);
-					int trust_path_end = trust_path.IndexOf("');");
-					int trust_path_def_start = "define('XOOPS_TRUST_PATH', '".Length;
-					config["XOOPS_TRUST_PATH"] = trust_path.Substring(trust_path_def_start, trust_path_end - trust_path_def_start);
-				}
+					int trust_path_start = line.IndexOf("define('XOOPS_TRUST_PATH', '");
+					if(trust_path_start >= 0){
+						string trust_path = line.Substring(trust_path_start);
+						int trust_path_def_start = "define('XOOPS_TRUST_PATH', '".Length;
+						int trust_path_end = trust_path.IndexOf("'", trust_path_def_start);
+						config["XOOPS_TRUST_PATH"] = trust_path.Substring(trust_path_def_start, trust_path_end - trust_path_def_start);
+					}
 				
+				}
+			}finally{
+				sr.Close();
+				fs.Close();
 			}
-			sr.Close();
-			fs.Close();
 			
 			return config;
 		}

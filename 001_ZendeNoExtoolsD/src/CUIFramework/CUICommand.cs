@@ -199,8 +199,8 @@ namespace ZendeNo.ExtoolsD.CUIFramework
 				{
 					if(argument_name_expect)
 					{
-						// Dictionary.Add throws if the same option is given twice.
-						mOptions.Add(argument_name, arg);
+						// The same option given twice keeps its last value.
+						mOptions[argument_name] = arg;
 						argument_name_expect = false;
 					}
 					else

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 
 namespace ZendeNo.ExtoolsD.Language{
@@ -38,15 +39,16 @@ namespace ZendeNo.ExtoolsD.Language{
 		}
 
 		/// <summary>
-		/// Only define('KEY', 'value') lines are taken, one per line. A missing or unopenable file
-		/// returns false and the catalog is left untouched.
+		/// Only define('KEY', 'value') lines are taken, one per line; a define that goes on to the
+		/// next line is skipped. A missing or unopenable file returns false and the catalog is left
+		/// untouched. A single-quoted value is stored in the double-quoted form that Save writes.
 		/// </summary>
 		public bool Load(string filename){
 
 			FileStream fs = null;
 
 			try{
-				fs = new FileStream(filename, FileMode.Open);
+				fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 			}catch{
 				return false;
 			}
@@ -55,33 +57,38 @@ namespace ZendeNo.ExtoolsD.Language{
 			System.Text.Encoding encoding = Encoding.GetEncoding("EUC-JP");
 			StreamReader sr = new StreamReader(fs, encoding);
 
-			string line;
-			while((line = sr.ReadLine()) != null){
-				line = trim(line);
-				if(line.StartsWith("define")){
-					line = trim(line.Substring("define".Length));
-					if(line.StartsWith("(")){
+			try{
+				string line;
+				while((line = sr.ReadLine()) != null){
+					line = trim(line);
+					if(line.StartsWith("define")){
+						line = trim(line.Substring("define".Length));
+						if(line.StartsWith("(") && line.Length > 1){
 
-						line = trim(line.Substring(1));
+							line = trim(line.Substring(1));
 
-						string messageContext = getStringLiteral(line);
-						// The key text is looked up again to find where it ends. The +1 skips the
-						// closing quote.
-						int messageEnd = line.IndexOf(messageContext);
-						line = trim(line.Substring(messageEnd + messageContext.Length + 1));
-						if(line.StartsWith(",")){
+							string messageContext = getStringLiteral(line);
+							// The key text is looked up again to find where it ends. The +1 skips the
+							// closing quote.
+							int messageEnd = line.IndexOf(messageContext);
+							line = trim(line.Substring(messageEnd + messageContext.Length + 1));
+							if(line.StartsWith(",") && line.Length > 1){
 
-							line = line.Substring(1);
+								line = line.Substring(1);
 
-							string messageBody = getStringLiteral(line);
-							mMessages.Add(new Message(messageContext, messageBody));
+								string messageBody = getStringLiteral(line);
+								if(trim(line).StartsWith("'")){
+									messageBody = Regex.Replace(messageBody, @"\\([\\'])", "$1").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("$", "\\$");
+								}
+								mMessages.Add(new Message(messageContext, messageBody));
+							}
 						}
 					}
 				}
+			}finally{
+				sr.Close();
+				fs.Close();
 			}
-
-			sr.Close();
-			fs.Close();
 
 			return true;
 		}
@@ -110,7 +117,7 @@ namespace ZendeNo.ExtoolsD.Language{
 		}
 
 		public bool RemoveMessage(string type, string value){
-			string key =  mPrefix + "_" + mModuleName.ToUpper() + "_"
+			string key =  mPrefix + "_" + (mModuleName.Length > 0 ? mModuleName.ToUpper() + "_" : "")
 				+ type.ToUpper() + "_" + value.ToUpper();
 			value.Replace("_", " ");
 			return mMessages.Remove(new Message(key, value));

@@ -34,9 +34,7 @@ namespace ZendeNo.ExtoolsD.Mysql
 			}
 			catch(OdbcException e)
 			{
-                // DatabaseConnectError is simply concatenated with the driver message; its
-                // placeholder is not filled in.
-                addErrorMessage(Messages.DatabaseConnectError + e.Message);
+                addErrorMessage(string.Format(Messages.DatabaseConnectError, e.Message));
 				return false;
 			}
             catch (InvalidOperationException e)
@@ -65,14 +63,17 @@ namespace ZendeNo.ExtoolsD.Mysql
 				// the connection.
 				mResult = command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				connection.Close();
+				addErrorMessage(e.Message);
 				return false;
 			}
             while (Read())
             {
                 mDataModel.AppendAttribute(getField());
             }
+			mResult.Close();
 
 			return mDataModel.Attributes.Length > 0;
 		}
@@ -168,8 +169,8 @@ namespace ZendeNo.ExtoolsD.Mysql
 
 		/// <summary>
 		/// Returns the first number in parentheses, so "decimal(10,2)" gives 10 and "varchar(255)"
-		/// gives 255, with 0 when there are no parentheses. Int32.Parse throws if that text is not
-		/// numeric.
+		/// gives 255, with 0 when there are no parentheses or that text is not numeric, as in
+		/// enum('a','b').
 		/// </summary>
 		private int parseLength(string str)
 		{
@@ -181,8 +182,9 @@ namespace ZendeNo.ExtoolsD.Mysql
 				{
 					p2 = str.IndexOf(")", p1);
 				}
-				string length = str.Substring(p1 + 1, p2 - p1 - 1);
-				return Int32.Parse(length);
+				int length;
+				Int32.TryParse(str.Substring(p1 + 1, p2 - p1 - 1), out length);
+				return length;
 			}
 			else
 			{

@@ -61,6 +61,7 @@ namespace ZendeNo.ExtoolsD.Object{
 				// CloseConnection ties the connection's lifetime to the reader.
 				dr = dbcmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			}catch(Exception e){
+				dbcon.Close();
 				if(logger != null){
 					logger.AddError(e.Message);
 					return null;
@@ -95,6 +96,7 @@ namespace ZendeNo.ExtoolsD.Object{
 				}
 				ddm.AddField(nField);
 			}
+			dr.Close();
 			
 			return ddm;
 		}
@@ -143,7 +145,7 @@ namespace ZendeNo.ExtoolsD.Object{
 
 		/// <summary>
 		/// Takes the number before a comma or ")", e.g. "decimal(10,2)" gives 10 and "text" gives
-		/// 0. Text that isn't a number makes uint.Parse throw.
+		/// 0, as does text that isn't a number, e.g. "enum('a','b')".
 		/// </summary>
 		private uint parseLength(string str){
 			int start = str.IndexOf("(");
@@ -152,8 +154,9 @@ namespace ZendeNo.ExtoolsD.Object{
 				if(end == -1){
 					end = str.IndexOf(")", start);
 				}
-				string value_str = str.Substring(start + 1, end - start - 1);
-				return uint.Parse(value_str);
+				uint value;
+				uint.TryParse(str.Substring(start + 1, end - start - 1), out value);
+				return value;
 			}else{
 				return 0;
 			}
@@ -206,6 +209,7 @@ namespace ZendeNo.ExtoolsD.Object{
 			try{
 				dr = dbcmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			}catch(Exception e){
+				dbcon.Close();
 				log.AddError(e.Message);
 				return null;
 			}
@@ -215,6 +219,7 @@ namespace ZendeNo.ExtoolsD.Object{
 				tableList.Add(dr.GetValue(0).ToString());
 
 			}
+			dr.Close();
 			
 			return tableList.ToArray();		
 		}
