@@ -155,7 +155,7 @@ namespace cubson.Generator.Project
 			// When no override is found anywhere, the fallback theme directory is used as
 			// template_dir.
 			method.AppendCode("$this->mSmarty->template_dir = ($info['file'] != null) ?");
-			method.AppendCode("    substr($info['path'],0,-15) :");
+			method.AppendCode("    substr($info['path'],0,-16) :");
 			method.AppendCode("    {DIRNAME}_ADMIN_RENDER_FALLBACK_PATH;");
 			method.AppendCode("$this->mSmarty->setModulePrefix('');");
 			method.AppendBreak();
@@ -263,7 +263,7 @@ namespace cubson.Generator.Project
 			method.AppendCode("{");
 			method.AppendCode("    case $isModule && file_exists(");
 			method.AppendCode("        $path = sprintf(");
-			method.AppendCode("            '%s/modules/%s/%s',");
+			method.AppendCode("            '%s/%s/modules/%s/%s',");
 			method.AppendCode("            XOOPS_THEME_PATH,$theme,$dirName,$file");
 			method.AppendCode("        )");
 			method.AppendCode("    ):");
