@@ -116,21 +116,21 @@ namespace cubson.Generator.Project
 			                                                                                  false,
 			                                                                                  "getTargetPhase",
 			                                                                                  noArgs, "int");
-			// ksort puts milestone versions in ascending order, so the first one at or above the
-			// current version wins; with milestones 100 and 200 and current version 150, the phase
+			// ksort puts milestone versions in ascending order, so the first one above the current
+			// version wins; with milestones 100 and 200 and current version 100 or 150, the phase
 			// is 200.
 			getTargetPhase.AppendCode ("ksort($this->_mMileStone);");
 			getTargetPhase.AppendBreak ();
 			getTargetPhase.AppendCode ("foreach($this->_mMileStone as $tVer => $tMethod)");
 			getTargetPhase.AppendCode ("{");
-			getTargetPhase.AppendCode ("    if($tVer >= $this->getCurrentVersion())");
+			getTargetPhase.AppendCode ("    if($tVer > $this->getCurrentVersion())");
 			getTargetPhase.AppendCode ("    {");
 			getTargetPhase.AppendCode ("        return intval($tVer);");
 			getTargetPhase.AppendCode ("    }");
 			getTargetPhase.AppendCode ("}");
 			getTargetPhase.AppendBreak ();
-			// With no milestone at or above the current version, the phase is the target module's
-			// own version.
+			// With no milestone above the current version, the phase is the target module's own
+			// version.
 			getTargetPhase.AppendCode ("return $this->_mTargetXoopsModule->get('version');");
 
 			SourceTemplate.MethodTemplate hasUpgradeMethod = new SourceTemplate.MethodTemplate (classTemplate,
@@ -143,7 +143,7 @@ namespace cubson.Generator.Project
 			hasUpgradeMethod.AppendCode ("{");
 			// A milestone only counts when its method exists on this object, so listing a version
 			// without writing its method falls through to the automatic upgrade.
-			hasUpgradeMethod.AppendCode ("    if($tVer >= $this->getCurrentVersion() && is_callable(array($this,$tMethod)))");
+			hasUpgradeMethod.AppendCode ("    if($tVer > $this->getCurrentVersion() && is_callable(array($this,$tMethod)))");
 			hasUpgradeMethod.AppendCode ("    {");
 			hasUpgradeMethod.AppendCode ("        return true;");
 			hasUpgradeMethod.AppendCode ("    }");
@@ -193,7 +193,7 @@ namespace cubson.Generator.Project
 			_callUpgradeMethod.AppendBreak ();
 			_callUpgradeMethod.AppendCode ("foreach($this->_mMileStone as $tVer => $tMethod)");
 			_callUpgradeMethod.AppendCode ("{");
-			_callUpgradeMethod.AppendCode ("    if($tVer >= $this->getCurrentVersion() && is_callable(array($this,$tMethod)))");
+			_callUpgradeMethod.AppendCode ("    if($tVer > $this->getCurrentVersion() && is_callable(array($this,$tMethod)))");
 			_callUpgradeMethod.AppendCode ("    {");
 			_callUpgradeMethod.AppendCode ("        return $this->$tMethod();");
 			_callUpgradeMethod.AppendCode ("    }");
