@@ -61,7 +61,7 @@ namespace cubson.Generator.Project
             // same class can serve several copies of a module.
             MethodTemplate tInstance = new MethodTemplate(
                 tClass,
-                AccessLevel.PROTECTED,
+                AccessLevel.STATIC,
                 true,
                 "getInstance",
                 new ParamType[]{
@@ -128,7 +128,7 @@ namespace cubson.Generator.Project
         private MethodTemplate getObject()
         {
             MethodTemplate tMethod = new MethodTemplate(
-                AccessLevel.PROTECTED,
+                AccessLevel.PUBLIC,
                 true,
                 "getObject",
                 new ParamType[]{
@@ -153,9 +153,10 @@ namespace cubson.Generator.Project
                 },
                 "&object<XCube_ActionFilter,XCube_ActionForm,XoopsObjectGenericHandler>"
             );
-            tMethod.AppendCode("if(isset($this->_mCache[$type][$name]))");
+            tMethod.AppendCode("$key = $name . ($isAdmin ? '/admin/' : '/') . $mode;");
+            tMethod.AppendCode("if(isset($this->_mCache[$type][$key]))");
             tMethod.AppendCode("{");
-            tMethod.AppendCode("    return $this->_mCache[$type][$name];");
+            tMethod.AppendCode("    return $this->_mCache[$type][$key];");
             tMethod.AppendCode("}");
             tMethod.AppendBreak();
             tMethod.AppendCode("$instance = null;");
@@ -171,9 +172,7 @@ namespace cubson.Generator.Project
             tMethod.AppendCode("    $instance =& $this->_fallbackCreate($type,$name,$isAdmin,$mode);");
             tMethod.AppendCode("}");
             tMethod.AppendBreak();
-            // The cache key leaves out mode and isAdmin, so a second call for the same type and
-            // name returns the first object even with another mode.
-            tMethod.AppendCode("$this->_mCache[$type][$name] =& $instance;");
+            tMethod.AppendCode("$this->_mCache[$type][$key] =& $instance;");
             tMethod.AppendBreak();
             tMethod.AppendCode("return $instance;");
             return tMethod;
@@ -182,7 +181,7 @@ namespace cubson.Generator.Project
         /// <summary>
         /// The generated method resolves a class from mAssetList first: absPath, then path under
         /// the public module directory, then under the trust path. Only when all fail does it build
-        /// a name by convention; an unknown type returns null.
+        /// a name by convention; an unknown type, or a class found in neither path, returns null.
         /// </summary>
         private MethodTemplate fallbackCreate()
         {
@@ -252,6 +251,10 @@ namespace cubson.Generator.Project
             tMethod.AppendCode("            break;");
             tMethod.AppendCode("        default:");
             tMethod.AppendCode("            return $instance;");
+            tMethod.AppendCode("    }");
+            tMethod.AppendCode("    if($className == null)");
+            tMethod.AppendCode("    {");
+            tMethod.AppendCode("        return $instance;");
             tMethod.AppendCode("    }");
             tMethod.AppendCode("}");
             tMethod.AppendBreak();
