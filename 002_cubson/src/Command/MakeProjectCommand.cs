@@ -89,8 +89,8 @@ namespace cubson.Command
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language"));
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language/english"));
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language/english/help"));
-			// The parameterless BasicHelpGenerator is used for both the english and ja_utf8 help
-			// folders here; only the japanese folder passes a language name.
+			// The parameterless BasicHelpGenerator writes the english help; the other help folders
+			// pass their language name.
 			gen1.AddGenerator (new BasicHelpGenerator ());
 			gen1.AddGenerator (new PublicLanguageGenerator (moduleName, "english", "admin.php"));
 			gen1.AddGenerator (new PublicLanguageGenerator (moduleName, "english", "main.php"));
@@ -98,7 +98,7 @@ namespace cubson.Command
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language"));
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language/ja_utf8"));
 			gen1.AddGenerator (new GuardDirectoryGenerator ("language/ja_utf8/help"));
-			gen1.AddGenerator (new BasicHelpGenerator ());
+			gen1.AddGenerator (new BasicHelpGenerator ("ja_utf8"));
 			gen1.AddGenerator (new PublicLanguageGenerator (moduleName, "ja_utf8", "admin.php"));
 			gen1.AddGenerator (new PublicLanguageGenerator (moduleName, "ja_utf8", "main.php"));
 			gen1.AddGenerator (new PublicLanguageGenerator (moduleName, "ja_utf8", "modinfo.php"));
@@ -150,7 +150,7 @@ namespace cubson.Command
 			gen2.AddGenerator (new BasicHelpGenerator ());
 			gen2.AddGenerator (new DirectoryGenerator ("language/ja_utf8"));
             gen2.AddGenerator (new DirectoryGenerator ("language/ja_utf8/help"));
-            // Unlike the public batch, every help generator here after english is given its
+            // As in the public batch, every help generator here after english is given its
             // language name.
             gen2.AddGenerator (new BasicHelpGenerator ("ja_utf8"));
 			gen2.AddGenerator (new DirectoryGenerator ("language/japanese"));
