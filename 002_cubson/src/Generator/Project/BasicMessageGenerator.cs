@@ -114,7 +114,7 @@ namespace cubson.Generator.Project {
 			///////////////////////
 			/// インストール時のエラー
 			///////////////////////
-			Message error_message_module_installed = install.AddMessage("install", "ERROR_MODULE_INSTALLED");                    
+			Message error_message_module_installed = install.AddMessage("install", "ERROR_MODULE_NOT_INSTALLED");                    
 			error_message_module_installed.AddTranslation("english",  "Module not installed.");
 			error_message_module_installed.AddTranslation("ja_utf8",  "もじゅーるのいんすとーるができませんでした。");
 			error_message_module_installed.AddTranslation("japanese", "もじゅーるのいんすとーるができませんでした。");
@@ -134,8 +134,7 @@ namespace cubson.Generator.Project {
 			message_module_installed.AddTranslation("ja_utf8",  "もじゅーる『{0}』をいんすとーるしました。");
 			message_module_installed.AddTranslation("japanese", "もじゅーる『{0}』をいんすとーるしました。");
 
-			// This second AddMessage with the same key reuses the variable; which wording survives
-			// depends on how AddMessage treats a duplicate key.
+			// This second message reuses the variable under its own key.
 			error_message_module_installed = install.AddMessage("install", "ERROR_MODULE_INSTALLED");                    
 			error_message_module_installed.AddTranslation("english",  "Module '{0}' could not installed.");
 			error_message_module_installed.AddTranslation("ja_utf8",  "もじゅーる『{0}』のいんすとーるができませんでした。");
@@ -309,9 +308,7 @@ namespace cubson.Generator.Project {
 			message_module_uninstalled.AddTranslation("ja_utf8",  "もじゅーる『{0}』をあんいんすとーるしました。");
 			message_module_uninstalled.AddTranslation("japanese", "もじゅーる『{0}』をあんいんすとーるしました。");
 
-			// The key spelling "MODULOE" is what generated code must refer to; renaming it here
-			// changes the constant it produces.
-			Message error_message_modulo_uninstalled = install.AddMessage("install", "ERROR_MODULOE_UNINSTALLED");                    
+			Message error_message_modulo_uninstalled = install.AddMessage("install", "ERROR_MODULE_UNINSTALLED");                    
 			error_message_modulo_uninstalled.AddTranslation("english",  "Module '{0}' could not uninstalled.");
 			error_message_modulo_uninstalled.AddTranslation("ja_utf8",  "もじゅーる『{0}』があんいんすとーるできませんでした。");
 			error_message_modulo_uninstalled.AddTranslation("japanese", "もじゅーる『{0}』があんいんすとーるできませんでした。");

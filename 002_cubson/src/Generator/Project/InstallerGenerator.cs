@@ -79,7 +79,7 @@ namespace cubson.Generator.Project {
 			method.AppendCode("$moduleHandler =& {Dirname}_Utils::getXoopsHandler('module');");
 			method.AppendCode("if(!$moduleHandler->insert($this->_mXoopsModule))");
 			method.AppendCode("{");
-			method.AppendCode("    $this->mLog->addError(_MI_{DIRNAME}_INSTALL_ERROR_MODULE_INSTALLED);");
+			method.AppendCode("    $this->mLog->addError(_MI_{DIRNAME}_INSTALL_ERROR_MODULE_NOT_INSTALLED);");
 			method.AppendCode("    return false;");
 			method.AppendCode("}");
 			method.AppendBreak();
