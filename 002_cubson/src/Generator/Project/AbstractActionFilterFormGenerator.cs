@@ -35,7 +35,7 @@ namespace cubson.Generator.Project
 		{
 			FileTemplate file = new FileTemplate(mDirname, ucfirst(mModel.Name) + "FilterForm.class.php");
 			
-			file.AddRequireFile("XOOPS_MODULE_PATH", mDirname + "/class/AbstractFilterForm.class.php");
+			file.AddRequireFile(mDirname.ToUpper() + "_TRUST_PATH", "/class/AbstractFilterForm.class.php");
 			
 			// Sort keys start at 1 and follow field order. For fields id and title they are 1 and
 			// 2.
@@ -47,13 +47,14 @@ namespace cubson.Generator.Project
 			// The default sort key is the first field, so a model with no fields throws here.
 			file.AppendCode("@define('{NAME}_SORT_KEY_DEFAULT', {NAME}_SORT_KEY_" + mModel.Fields[0].Name.ToUpper() + ");");
 			
-			ClassTemplate cls = new ClassTemplate(ucfirst(mModel.Name) + "FilterForm", ucfirst(mDirname) + "_AbstractFilterForm");
+			ClassTemplate cls = new ClassTemplate((IsAdmin ? "Admin_" : "") + ucfirst(mModel.Name) + "FilterForm", ucfirst(mDirname) + "_AbstractFilterForm");
 			cls.Namespace = mDirname;
+			file.AddClass(cls);
 			
 			cls.AddProperty("mSortKeys", "0");
 			
-			MethodTemplate constructor = new MethodTemplate(cls, false ,XoopsUtils.Ucfirst(mDirname) + "_" + XoopsUtils.Ucfirst(mModel.Name) + "FilterForm", "&$navi, &$handler");
-			constructor.AppendCode("parent::{Dirname}_ActionFilterForm($navi, $handler);");
+			MethodTemplate constructor = new MethodTemplate(cls, false ,"__construct", "");
+			constructor.AppendCode("parent::__construct();");
 			constructor.AppendBreak();
 			
 			constructor.AppendCode("$this->mSortKeys = array(");
@@ -68,13 +69,13 @@ namespace cubson.Generator.Project
 			MethodTemplate getDefaultSortKey = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "getDefaultSortKey", "");
 			getDefaultSortKey.AppendCode("return {NAME}_SORT_KEY_DEFAULT;");
 			
-			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "fetch", "");
+			MethodTemplate fetch = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "fetch", "");
 			fetch.AppendCode("parent::fetch();");
 			
 			foreach (Field field in mModel.Fields) {
-				// Only fields whose Type is neither "unkown" nor "text" get a request filter. The
+				// Only fields whose Type is neither "unknown" nor "text" get a request filter. The
 				// string comparison is exact.
-				if (field.Type != "unkown" && field.Type != "text") {
+				if (field.Type != "unknown" && field.Type != "text") {
 					BlockTemplate block = new BlockTemplate();
 					// Each filter is added to the criteria and also kept as a navigation extra, so
 					// paging links carry it.
@@ -88,6 +89,15 @@ namespace cubson.Generator.Project
 			}
 			// The sort is added after all filters.
 			fetch.AppendCode("$this->_mCriteria->addSort($this->getSort(), $this->getOrder());");
+			
+			file.Render(new TemplateRenderFilter(filter));
+			file.SaveTo(basePath + "/" + GetDirectory(), logger);
+		}
+		
+		private string filter(string line)
+		{
+			line = line.Replace("{NAME}", mModel.Name.ToUpper());
+			return line;
 		}
 	}
 }
