@@ -41,8 +41,8 @@ namespace cubson.Generator.Project
             param0[1].name = "$optional";
             param0[1].defaultValue = "false";
 
-            // AccessLevel.STATIC with true makes this a static helper; getEnv is generated
-            // non-static, yet the module controller calls it as {Dirname}_Utils::getEnv.
+            // AccessLevel.STATIC makes this a static helper and true makes it return by reference;
+            // getEnv is static too, as the module controller calls it as {Dirname}_Utils::getEnv.
             MethodTemplate mt0 = new MethodTemplate(ct,
                     AccessLevel.STATIC,
                     true,
