@@ -16,7 +16,7 @@ namespace CubsonTests
 				Assert.DoesNotContain("Couldn't", output);
 				string pub = site.Root + "/modules/mymod/";
 				foreach(string path in new string[]{ "index.php", "xoops_version.php", "admin/index.php",
-					"actions/index.html", "language/japanese/main.php", "language/english/help/help.html",
+					"actions/index.html", "language/japanese/main.php", "language/english/help/help.html", "language/ja_utf8/help/help.html",
 					"images/up.gif", "images/down.gif", "images/mymod.png", "preload/AssetPreload.class.php" })
 				{
 					Assert.True(File.Exists(pub + path), path);
@@ -35,6 +35,17 @@ namespace CubsonTests
 				string utils = site.TrustFile("admin/class/installer/MymodInstallUtils.class.php");
 				Assert.Contains("class Mymod_InstallUtils extends Legacy_ModuleInstallUtils", utils);
 				Assert.Contains("require_once XOOPS_MODULE_PATH . '/legacy/admin/class/ModuleInstallUtils.class.php';", utils);
+				string render = site.TrustFile("admin/class/MymodAdminRenderSystem.class.php");
+				Assert.Matches(@"'%s/%s/modules/%s/%s',\s*XOOPS_THEME_PATH,", render);
+				Assert.Contains("substr($info['path'],0,-16)", render);
+				string updater = site.TrustFile("admin/class/installer/MymodUpdater.class.php");
+				Assert.Contains("if($tVer > $this->getCurrentVersion())", updater);
+				Assert.DoesNotContain("$tVer >= ", updater);
+				string asset = site.TrustFile("class/AssetManager.class.php");
+				Assert.Matches(@"if\(\$className == null\)\s*\{\s*return \$instance;\s*\}\s*\}\s*if\(\$type == 'handler'\)", asset);
+				Assert.Contains("public static function &getInstance(", asset);
+				Assert.Contains("public function &getObject(", asset);
+				Assert.Contains("_MI_MYMOD_INSTALL_ERROR_MODULE_UNINSTALLED'", site.TrustFile("language/english/modinfo.php"));
 			}
 		}
 
