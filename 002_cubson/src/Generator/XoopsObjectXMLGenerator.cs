@@ -61,7 +61,7 @@ namespace cubson.Generator
 			}
 
 			DatabaseDataModel model = parser.Parse(XoopsUtils.GetDSN(), logger);
-			if (logger.IsError)
+			if (logger != null && logger.IsError)
 				return;
 				
 			mDocument = new XmlDocument();
