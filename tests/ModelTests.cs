@@ -28,6 +28,8 @@ namespace CubsonTests
 				string php = site.TrustFile("class/handler/Item.class.php");
 				Assert.Contains("class Mymod_ItemObject extends XoopsSimpleObject", php);
 				Assert.Contains("'title'", php);
+				Assert.Contains("$this->initVar('title', XOBJ_DTYPE_STRING, '', true, 255);", php);
+				Assert.Contains("$this->initVar('body', XOBJ_DTYPE_TEXT, '', false);", php);
 			}
 		}
 

@@ -48,7 +48,7 @@ namespace cubson.Generator
             MethodTemplate constructor = new MethodTemplate(cot, AccessLevel.PUBLIC, false, cot.GetClassName(), code, "void");
             // Fields whose type is not one of the five listed below produce no initVar line.
             foreach(var field in som.Fields) {
-                string is_notnull = field.Required ? "false" : "true";
+                string is_notnull = field.Required ? "true" : "false";
                 switch(field.Type) {
                 case "bool":
                 case "int":
