@@ -51,6 +51,17 @@ namespace CubsonTests
 				Assert.Contains("admin/index.php?action=ItemList", site.TrustFile("xoops_version.php"));
 				Assert.Contains("admin/index.php?action=ItemEdit", site.TrustFile("xoops_version.php"));
 				Assert.Contains("_MI_MYMOD_LANG_ITEM_LIST", site.TrustFile("language/english/modinfo.php"));
+
+				// A key with capitals is read from the request as the templates send it.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("column=\"item_id\"", "column=\"Item_id\""));
+				foreach(string pattern in new string[]{ "edit", "delete", "view" })
+				{
+					site.Run("makeaction " + pattern + " item");
+					string action = site.TrustFile("actions/Item" + char.ToUpper(pattern[0]) + pattern.Substring(1) + "Action.class.php");
+					Assert.Contains("getRequest('Item_id')", action);
+				}
 			}
 		}
 
@@ -85,6 +96,16 @@ namespace CubsonTests
 				Assert.DoesNotContain("{dirname}_item_list.html", version);
 				Assert.Contains("'mymod_extra.html'", version);
 				Assert.Contains("'mymod_item_view.html'", version);
+
+				// A key with capitals keeps them in the hidden inputs, as the actions read it.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("column=\"item_id\"", "column=\"Item_id\""));
+				foreach(string pattern in new string[]{ "edit", "delete" })
+				{
+					site.Run("maketemplate " + pattern + " item");
+					Assert.Contains("name=Item_id value=$actionForm->get('Item_id')", site.TrustFile("templates/mymod_item_" + pattern + ".html"));
+				}
 			}
 		}
 

@@ -30,9 +30,9 @@ namespace cubson.Generator.Action
 			mFile.AddClass(className);
 
 			MethodTemplate methodGetId = new MethodTemplate(className, AccessLevel.PRIVATE, false , "_getId", paramVoid, "int");
-			// Only the first primary key is read from the request, lower-cased; a model without
-			// primary keys throws here, and compound keys are not passed on.
-			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0].ToLower() + "');");
+			// Only the first primary key is read from the request; a model without primary keys
+			// throws here, and compound keys are not passed on.
+			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0] + "');");
 
 			MethodTemplate methodGetHandler = new MethodTemplate(className, AccessLevel.PRIVATE, true, "_getHandler", paramVoid, ucfirst(mDirname) + "_" + ucfirst(mModel.Name) + "Handler");
 			methodGetHandler.AppendCode("$handler =& $this->mAsset->getObject('handler', '{Name}');");

@@ -34,9 +34,9 @@ namespace cubson.Generator.Action
 			MethodTemplate methodTemplate;
 
 			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PRIVATE , false , "_getId" , paramVoid , "int" );
-			// The request key is the lowercased first primary key, so a model with a composite key
-			// is fetched by its first column only.
-			methodTemplate.AppendCode( "return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0].ToLower() + "');" );
+			// The request key is the first primary key as the templates send it, so a model with a
+			// composite key is fetched by its first column only.
+			methodTemplate.AppendCode( "return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0] + "');" );
 
 			methodTemplate = new MethodTemplate( classTemplate , AccessLevel.PRIVATE , true , "_getHandler" , paramVoid , ucfirst( mDirname ) + "_" + ucfirst( mModel.Name)+ "Handler" );
 			methodTemplate.AppendCode( "$handler =& $this->mAsset->getObject('handler', '{Name}');" );

@@ -28,9 +28,8 @@ namespace cubson.Generator.Action
 			mFile.AddClass(className);
 
 			MethodTemplate methodGetId = new MethodTemplate(className, AccessLevel.PRIVATE, false , "_getId", "");
-			// Only the first primary key, lower-cased, identifies the record; an empty key list
-			// throws.
-			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0].ToLower() + "');");
+			// Only the first primary key identifies the record; an empty key list throws.
+			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0] + "');");
 
 			MethodTemplate methodGetHandler = new MethodTemplate(className, AccessLevel.PRIVATE, true, "_getHandler", paramVoid, ucfirst(mDirname) + "_" + ucfirst(mModel.Name) + "Handler");
 			methodGetHandler.AppendCode("$handler =& $this->mAsset->getObject('handler', '{Name}');");

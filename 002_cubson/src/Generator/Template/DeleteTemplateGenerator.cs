@@ -69,8 +69,8 @@ namespace cubson.Generator.Template
 			}
 			mFile.AppendCode("    <dd>");
 			mFile.AppendCode("      <{xoops_token form=$actionForm}>");
-			// The hidden key name is lower-cased to match what the delete action's _getId reads.
-			mFile.AppendCode("      <{xoops_input type=hidden name=" + mModel.PrimaryKeys[0].ToLower() + " value=$actionForm->get('" + mModel.PrimaryKeys[0].ToLower() + "')}>");
+			// The hidden key name is what the delete action's _getId reads.
+			mFile.AppendCode("      <{xoops_input type=hidden name=" + mModel.PrimaryKeys[0] + " value=$actionForm->get('" + mModel.PrimaryKeys[0] + "')}>");
 			mFile.AppendCode("      <input type=\"submit\" class=\"formButton\" value=\"<{$smarty.const._DELETE}>\"/>");
 			// The cancel button is told apart by its _form_control_cancel name.
 			mFile.AppendCode("      <input type=\"submit\" class=\"formButton\" value=\"<{$smarty.const._CANCEL}>\" name=\"_form_control_cancel\"/>");

@@ -27,8 +27,7 @@ namespace cubson.Generator.Template
 				mFile.AppendCode("<div class=\"adminnavi\">");
 				mFile.AppendCode("  <a href=\"./index.php\"><{$smarty.const._MI_{DIRNAME}_LANG_{DIRNAME}}></a>");
 				mFile.AppendCode("  &raquo;&raquo; <a href=\"./index.php?action={Name}List\"><{$smarty.const._MI_{DIRNAME}_LANG_{NAME}_LIST}></a>");
-				// Here and in the hidden input the key name keeps its case, unlike the actions,
-				// which read it lower-cased.
+				// Here and in the hidden input the key name keeps its case, as the actions read it.
 				mFile.AppendCode("  <{if $actionForm->get('" + mModel.PrimaryKeys[0] + "')}>");
 				mFile.AppendCode("    &raquo;&raquo; <{$smarty.const._MD_{DIRNAME}_LANG_{NAME}_EDIT}>");
 				mFile.AppendCode("  <{else}>");
