@@ -142,6 +142,12 @@ namespace CubsonTests
 				Assert.Contains("\t// cubson::entity_assign('cat')\n\t$catHandler =& xoops_getmodulehandler('cat');", action);
 				Assert.Contains("\n\t#cubson::lazy_load('item', $obj);\n", action);
 				Assert.DoesNotContain("// cubson::lazy_load", action);
+
+				Write(site, "templates/c.html", "#cubson::html_checkbox_array(cats, 'cat', $catArr)\n#cubson::html_checkbox_array(cats, 'cat', $catArr, $sel)\n");
+				site.Run("code-snippet");
+				string checkboxes = File.ReadAllText(module + "templates/c.html");
+				Assert.Contains("\t<{xoops_input type=checkbox name=cats key=$child->get('cat_id')}><{$child->getShow('cat_name')}>\n", checkboxes);
+				Assert.Contains("\t<{xoops_input type=checkbox name=cats key=$child->get('cat_id') default=$sel}><{$child->getShow('cat_name')}>\n", checkboxes);
 			}
 		}
 

@@ -40,11 +40,11 @@ namespace cubson.Snippet
 				if (mParams.Length == 3) {
 					ret.Add ("<{foreach item=child from=" + mParams [2] + "}>");
 					// Three parameters give checkboxes without a default; a fourth adds default=.
-					ret.Add ("\t<{xoops_input type=checkbox name=" + mParams [0] + " key=\"$child->get('" + dataModel.PrimaryKeys [0] + "')}><{$child->getShow('" + dataModel.GetLabelField ().Name + "')}>");
+					ret.Add ("\t<{xoops_input type=checkbox name=" + mParams [0] + " key=$child->get('" + dataModel.PrimaryKeys [0] + "')}><{$child->getShow('" + dataModel.GetLabelField ().Name + "')}>");
 					ret.Add ("<{/foreach}>");
 				} else if (mParams.Length == 4) {
 					ret.Add ("<{foreach item=child from=" + mParams [2] + "}>");
-					ret.Add ("\t<{xoops_input type=checkbox name=" + mParams [0] + " key=\"$child->get('" + dataModel.PrimaryKeys [0] + "') default=" + mParams [3] + "}><{$child->getShow('" + dataModel.GetLabelField ().Name + "')}>");
+					ret.Add ("\t<{xoops_input type=checkbox name=" + mParams [0] + " key=$child->get('" + dataModel.PrimaryKeys [0] + "') default=" + mParams [3] + "}><{$child->getShow('" + dataModel.GetLabelField ().Name + "')}>");
 					ret.Add ("<{/foreach}>");
 				}
 				return ret.ToArray ();
