@@ -176,7 +176,10 @@ namespace cubson.Generator.ActionForm
             FormProperty fileProp = null;
             foreach ( FormProperty prop in FormProperties ) {
                 // If several properties are file types, only the last one drives the old-file
-                // handling, and none of them is copied by set/get.
+                // handling, and none of them is copied by set/get. A property without a type was
+                // not declared by prepare, so it is skipped.
+                if ( prop.Type == null )
+                    continue;
                 if ( prop.Type.Contains ( "File" ) ) {
                     fileProp = prop;
                 }
@@ -198,6 +201,8 @@ namespace cubson.Generator.ActionForm
             MethodTemplate mt = new MethodTemplate ( AccessLevel.PUBLIC, false, "update", paramObj, "void" );
             FormProperty fileProp = null;
             foreach ( FormProperty prop in FormProperties ) {
+                if ( prop.Type == null )
+                    continue;
                 if ( prop.Type.Contains ( "File" ) ) {
                     fileProp = prop;
                 }
@@ -242,10 +247,12 @@ namespace cubson.Generator.ActionForm
 
         /// <summary>
         /// A type of "string[]" becomes "stringArray", so the [] branch does not capitalise; any
-        /// other type is only capitalised. Calling this before Generate has set mType throws.
+        /// other type is only capitalised. Without a type (or before Generate) this is null.
         /// </summary>
         public String getType ()
         {
+            if ( mType == null )
+                return null;
             if ( mType.EndsWith ( "[]" ) )
                 return mType.Substring ( 0, mType.Length- ( "[]" ).Length ) + "Array";
             return XoopsUtils.Ucfirst ( mType );
@@ -372,8 +379,8 @@ namespace cubson.Generator.ActionForm
             String args = "";
             for ( int i=0; i<argMax; i++ ) {
                 if ( Args[i] != null ) {
-                    // A var argument whose key has no matching var adds nothing, while the
-                    // separator is still appended. The last var with a matching name wins.
+                    // A var argument whose key has no matching var adds an empty string, so the
+                    // later arguments keep their places. The last var with a matching name wins.
                     if ( Args[i].isVar () ) {
                         String key = Args[i].fetchVarKey ();
                         String value = null;
@@ -383,6 +390,9 @@ namespace cubson.Generator.ActionForm
                         }
                         if ( value != null ) {
                             args += "'" + value + "'";
+                        }
+                        else {
+                            args += "''";
                         }
                     }
                     else {
