@@ -76,6 +76,22 @@ namespace CubsonTests
 				Assert.Contains("title", site.TrustFile(".xml/item_edit.xml"));
 				site.Run("makeform -l -u item_edit");
 				Assert.Contains("class Mymod_ItemEditForm", site.TrustFile("forms/ItemEditForm.class.php"));
+
+				// Fields linked to an entity list objectExist, a string one after maxlength.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("</class>", "<many-to-one name=\"mTitle\" column=\"title\" class=\"Entity.cat\" /></class>"));
+				site.Run("makeformxml edit item");
+				Assert.Contains("<field property=\"cat_id\" depends=\"required,objectExist\">", site.TrustFile(".xml/item_edit.xml"));
+				Assert.Contains("<field property=\"title\" depends=\"required,maxlength,objectExist\">", site.TrustFile(".xml/item_edit.xml"));
+
+				// A form property without a type is left out of the form.
+				string form = site.Trust + "/modules/mymod/.xml/item_edit.xml";
+				File.WriteAllText(form, File.ReadAllText(form).Replace("</form-bean>", "<form-property name=\"note\" /></form-bean>"));
+				site.Run("makeform -l -u item_edit");
+				string php = site.TrustFile("forms/ItemEditForm.class.php");
+				Assert.Contains("$obj->set('title', $this->get('title'));", php);
+				Assert.DoesNotContain("note", php);
 			}
 		}
 

@@ -123,7 +123,7 @@ namespace cubson.Generator.XMLForm{
 						formValidationArray.Add("			<var name=\"maxlength\" value=\""+field.Length+"\" />");
 					}
 					if(property!=null){
-						if(!depends.required){
+						if(!depends.required && !depends.maxlength){
 							formValidationArray.Add("			<arg0 key=\"const._MD_{DIRNAME}_LANG_"+field.Name.ToUpper()+"\" />");
 						}
 						formValidationArray.Add("			<msg name=\"objectExist\" key=\"const._MD_{DIRNAME}_ERROR_OBJECT_EXIST\" />");
@@ -191,20 +191,23 @@ namespace cubson.Generator.XMLForm{
 		public bool objectExsist = false;
 
 		/// <summary>
-		/// At most two rules are produced; when required and maxlength both hold, objectExsist is
-		/// dropped from the list.
+		/// Lists each rule that holds, in the order required, maxlength, objectExist.
 		/// </summary>
 		public override string ToString(){
-			if(required && maxlength){
+			if(required && maxlength && objectExsist){
+				return "required,maxlength,objectExist";
+			}else if(required && maxlength){
 				return "required,maxlength";
 			}else if(required && objectExsist){
-				return "required,objectExsist";
+				return "required,objectExist";
+			}else if(maxlength && objectExsist){
+				return "maxlength,objectExist";
 			}else if(required){
 				return "required";
 			}else if(maxlength){
 				return "maxlength";
 			}else if(objectExsist){
-				return "objectExsist";
+				return "objectExist";
 			}else{
 				return "";
 			}
