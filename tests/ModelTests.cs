@@ -28,6 +28,8 @@ namespace CubsonTests
 				string php = site.TrustFile("class/handler/Item.class.php");
 				Assert.Contains("class Mymod_ItemObject extends XoopsSimpleObject", php);
 				Assert.Contains("'title'", php);
+				Assert.Contains("$this->initVar('title', XOBJ_DTYPE_STRING, '', true, 255);", php);
+				Assert.Contains("$this->initVar('body', XOBJ_DTYPE_TEXT, '', false);", php);
 				site.Run("makeobjectxml state");
 				Assert.Contains("<property name=\"state\" type=\"XOBJ_DTYPE_STRING\" column=\"state\" not-null=\"true\" default=\"open\" />", File.ReadAllText(site.Root + "/modules/mymod/.xml/data/state.cbs.xml"));
 			}
@@ -51,6 +53,17 @@ namespace CubsonTests
 				Assert.Contains("admin/index.php?action=ItemList", site.TrustFile("xoops_version.php"));
 				Assert.Contains("admin/index.php?action=ItemEdit", site.TrustFile("xoops_version.php"));
 				Assert.Contains("_MI_MYMOD_LANG_ITEM_LIST", site.TrustFile("language/english/modinfo.php"));
+
+				// A key with capitals is read from the request as the templates send it.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("column=\"item_id\"", "column=\"Item_id\""));
+				foreach(string pattern in new string[]{ "edit", "delete", "view" })
+				{
+					site.Run("makeaction " + pattern + " item");
+					string action = site.TrustFile("actions/Item" + char.ToUpper(pattern[0]) + pattern.Substring(1) + "Action.class.php");
+					Assert.Contains("getRequest('Item_id')", action);
+				}
 			}
 		}
 
@@ -65,6 +78,22 @@ namespace CubsonTests
 				Assert.Contains("title", site.TrustFile(".xml/item_edit.xml"));
 				site.Run("makeform -l -u item_edit");
 				Assert.Contains("class Mymod_ItemEditForm", site.TrustFile("forms/ItemEditForm.class.php"));
+
+				// Fields linked to an entity list objectExist, a string one after maxlength.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("</class>", "<many-to-one name=\"mTitle\" column=\"title\" class=\"Entity.cat\" /></class>"));
+				site.Run("makeformxml edit item");
+				Assert.Contains("<field property=\"cat_id\" depends=\"required,objectExist\">", site.TrustFile(".xml/item_edit.xml"));
+				Assert.Contains("<field property=\"title\" depends=\"required,maxlength,objectExist\">", site.TrustFile(".xml/item_edit.xml"));
+
+				// A form property without a type is left out of the form.
+				string form = site.Trust + "/modules/mymod/.xml/item_edit.xml";
+				File.WriteAllText(form, File.ReadAllText(form).Replace("</form-bean>", "<form-property name=\"note\" /></form-bean>"));
+				site.Run("makeform -l -u item_edit");
+				string php = site.TrustFile("forms/ItemEditForm.class.php");
+				Assert.Contains("$obj->set('title', $this->get('title'));", php);
+				Assert.DoesNotContain("note", php);
 			}
 		}
 
@@ -85,6 +114,16 @@ namespace CubsonTests
 				Assert.DoesNotContain("{dirname}_item_list.html", version);
 				Assert.Contains("'mymod_extra.html'", version);
 				Assert.Contains("'mymod_item_view.html'", version);
+
+				// A key with capitals keeps them in the hidden inputs, as the actions read it.
+				site.Run("makeobjectxml item");
+				string mapping = site.Root + "/modules/mymod/.xml/data/item.cbs.xml";
+				File.WriteAllText(mapping, File.ReadAllText(mapping).Replace("column=\"item_id\"", "column=\"Item_id\""));
+				foreach(string pattern in new string[]{ "edit", "delete" })
+				{
+					site.Run("maketemplate " + pattern + " item");
+					Assert.Contains("name=Item_id value=$actionForm->get('Item_id')", site.TrustFile("templates/mymod_item_" + pattern + ".html"));
+				}
 			}
 		}
 
