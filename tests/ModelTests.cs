@@ -145,6 +145,48 @@ namespace CubsonTests
 			}
 		}
 
+		/// <summary>
+		/// The smallest command on the parsing base: one table argument.
+		/// </summary>
+		private class ParsingCommand : cubson.Command.Parsing.AbstractParsingCommand
+		{
+			public ParsingCommand()
+			{
+				SetMinParamNumber(1);
+				SetMaxParamNumber(1);
+			}
+
+			protected override bool EnableRunCommand()
+			{
+				return true;
+			}
+
+			protected override string[] GetHelp()
+			{
+				return new string[0];
+			}
+		}
+
+		[Fact]
+		public void AParsingCommandParsesTheTableOfItsArgument()
+		{
+			using(Site site = Site.WithProject())
+			{
+				cubson.MyCUI cui = new cubson.MyCUI();
+				cui.Run("modulename mymod");
+				foreach(string table in new string[]{ "item", "nosuch" })
+				{
+					ParsingCommand command = new ParsingCommand();
+					Logger logger = new Logger();
+					command.SetCUI(cui);
+					command.SetLogger(logger);
+					Assert.True(command.IsPrecondition());
+					command.Run(new string[]{ table });
+					Assert.Equal(table == "nosuch", logger.IsError);
+				}
+			}
+		}
+
 		[Fact]
 		public void TheLabelFieldIsChosenInOrder()
 		{

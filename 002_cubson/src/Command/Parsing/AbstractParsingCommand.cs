@@ -35,7 +35,8 @@ namespace cubson.Command.Parsing
 				return;
 			}
 
-			MySQLParser parser = null;
+			// The table is the command's last argument, as in makeobject [table] and makeaction [type] [table].
+			MySQLParser parser = new MySQLParser (ret, GetCUI ().Dirname, Parameters [Parameters.Length - 1]);
 			// A local logger is used so that parser errors can be reported as one message about
 			// the ODBC data provider.
 			Logger logger		= new Logger ();
