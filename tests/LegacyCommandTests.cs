@@ -159,6 +159,7 @@ namespace CubsonTests
 				Assert.Contains("\n    \"mymod.phpproj\"\n    {\n    \"ProjRelPath\" = \"T\"", project);
 				Assert.Contains("\n    \"actions\\\\a.php\"\n", project);
 				Assert.DoesNotContain("old.php", project);
+				Assert.DoesNotContain("site.vsp", project);
 				Assert.EndsWith("}\n\"End\"\n", project);
 				site.Run("updateprofile -r vp2003 site.vsp");
 				Assert.Contains("\n    \"modules\\\\mymod\\\\actions\\\\a.php\"\n", File.ReadAllText(site.Root + "/site.vsp"));

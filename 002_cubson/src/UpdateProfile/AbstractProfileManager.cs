@@ -6,7 +6,7 @@ namespace cubson.UpdateProfile
 {
     /// <summary>
     /// Base for project file updaters: loads the project file as EUC-JP lines and collects every
-    /// file path under the root directory.
+    /// file path under the root directory, or under the module directory without RootMode.
     /// </summary>
     class AbstractProfileManager
     {
@@ -72,9 +72,8 @@ namespace cubson.UpdateProfile
             sr.Close();
             fs.Close();
 
-            // The scan always starts at the root path, even when not in RootMode, so the list
-            // holds files of the whole installation.
-            ParseDirectory(mXoopsRootPath);
+            // The scan starts where the project file sits: the root in RootMode, else the module.
+            ParseDirectory(RootMode ? mXoopsRootPath : mXoopsRootPath + "\\modules\\" + mModuleName);
             return true;
         }
 
