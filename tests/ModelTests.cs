@@ -71,9 +71,12 @@ namespace CubsonTests
 		{
 			using(Site site = Site.WithProject())
 			{
+				string path = site.Trust + "/modules/mymod/xoops_version.php";
+				File.WriteAllText(path, File.ReadAllText(path).Replace("##[cubson:adminmenu]\n", ""));
 				foreach(string pattern in new string[]{ "list", "edit", "delete", "view" })
 				{
 					site.Run("maketemplate " + pattern + " item");
+					Assert.StartsWith("<?php", site.TrustFile("xoops_version.php"));
 					Assert.True(Exists(site, "templates/mymod_item_" + pattern + ".html"), pattern);
 					Assert.Contains("'{dirname}_item_" + pattern + ".html'", site.TrustFile("xoops_version.php"));
 				}

@@ -102,7 +102,7 @@ namespace cubson.XoopsVersion
         /// <summary>
         /// Replaces the lines between the opening and closing marker of the named chunk with the
         /// given lines. With several matching markers the last one of each kind wins. If no opening
-        /// marker exists, nothing is inserted.
+        /// marker exists, nothing is removed or inserted.
         /// </summary>
         private void build(String chunkName, String[] lines)
         {
@@ -121,7 +121,7 @@ namespace cubson.XoopsVersion
             // Removal only happens when the closing marker follows the opening one; with a closing
             // marker missing, end stays 0 and the old lines are kept while the new ones are still
             // inserted after the opening marker.
-            if(end-start > 0) {
+            if(flag && end-start > 0) {
                 mBuf.RemoveRange(start, end-start);
             }
             if(flag) {

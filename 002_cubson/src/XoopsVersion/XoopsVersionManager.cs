@@ -69,7 +69,7 @@ namespace cubson.XoopsVersion
 		/// <summary>
 		/// Replaces lines between "##[cubson:name]" and "##[/cubson:name]" markers. With the start
 		/// marker on line 4 and the end on line 7, lines 5 and 6 are replaced. If the start marker
-		/// is missing, nothing is inserted.
+		/// is missing, nothing is removed or inserted.
 		/// </summary>
 		private void build(string chunkName,string[] lines){
 			int start = 0;
@@ -85,7 +85,7 @@ namespace cubson.XoopsVersion
 				}
 			}
 
-			if((end-start)>0){
+			if(fFoundChunk && (end-start)>0){
 				mBuf.RemoveRange(start,end-start);
 			}
 
