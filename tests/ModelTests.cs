@@ -44,7 +44,12 @@ namespace CubsonTests
 					Assert.True(Exists(site, "actions/Item" + char.ToUpper(pattern[0]) + pattern.Substring(1) + "Action.class.php"), pattern);
 				}
 				site.Run("makeaction -a list item");
+				string path = site.Trust + "/modules/mymod/xoops_version.php";
+				string version = File.ReadAllText(path);
+				int chunk = version.IndexOf("##[cubson:adminmenu]");
+				File.WriteAllText(path, version.Substring(0, chunk) + version.Substring(chunk).Replace("'absolute' => false", "'absolute' => true"));
 				site.Run("makeaction -a edit item");
+				Assert.Contains("_ITEM_LIST,\n        'show'     => true,\n        'absolute' => true\n", site.TrustFile("xoops_version.php"));
 				Assert.True(Exists(site, "admin/actions/ItemEditAction.class.php"));
 				Assert.Contains("admin/index.php?action=ItemList", site.TrustFile("xoops_version.php"));
 				Assert.Contains("admin/index.php?action=ItemEdit", site.TrustFile("xoops_version.php"));

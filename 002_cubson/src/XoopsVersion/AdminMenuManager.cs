@@ -173,11 +173,11 @@ namespace cubson.XoopsVersion
                         continue;
                     }
 
-                    // Only lines ending in a comma directly after the value match, so the last
-                    // element of a PHP array written without a trailing comma is skipped. The
+                    // The comma after the value is optional, so the last element of a PHP array
+                    // written without a trailing comma ('absolute' in getCodes) is read too. The
                     // value keeps its quotes as written in the file.
                     System.Text.RegularExpressions.Regex re = 
-                        new System.Text.RegularExpressions.Regex(@"'(?<key>\w+)'\s*=>\s*(?<value>.+),$");
+                        new System.Text.RegularExpressions.Regex(@"'(?<key>\w+)'\s*=>\s*(?<value>.+?),?$");
                     
                     System.Text.RegularExpressions.Match m = re.Match(line);
                     if(!m.Success)
