@@ -120,7 +120,7 @@ namespace cubson
 
 		private void doFile(string path)
 		{
-			FileStream stream = new FileStream(path, FileMode.Open);
+			FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
 			StreamReader reader = new StreamReader(stream);
 
 			while (!reader.EndOfStream)
