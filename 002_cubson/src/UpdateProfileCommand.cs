@@ -55,7 +55,10 @@ namespace cubson
 				return false;
 			}
 
-			manager.Save ();
+			if (!manager.Save ()) {
+				mLog.AddError (CubStrings.CouldNotOpenWriteFile);
+				return false;
+			}
 
 			return true;
 		}
