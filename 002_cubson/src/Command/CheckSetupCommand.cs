@@ -19,13 +19,13 @@ namespace cubson.Command
 		}
 
 		/// <summary>
-		/// Always returns true, so a missing root path is only logged as an error and the command
-		/// still runs.
+		/// A missing root path is the first failing step, so it is logged and the command stops.
 		/// </summary>
 		public override bool IsPrecondition()
 		{
 			if (!((MyCUI)mCui).HasXoopsRootPath()) {
 				mLogger.AddError("XOOPS_ROOT_PATH ... [FAIL]");
+				return false;
 			}
 			return true;
 		}
@@ -37,8 +37,7 @@ namespace cubson.Command
 
 		protected override void RunCommand()
 		{
-			// This reports OK without checking anything. A missing root path was already logged as
-			// an error in IsPrecondition.
+			// IsPrecondition has already stopped the command when the root path is missing.
 			mLogger.AddReport("XOOPS_ROOT_PATH ... [OK]");
 			
 			if (!((MyCUI)mCui).HasXoopsTrustPath()) {
