@@ -125,6 +125,10 @@ namespace CubsonTests
 				Write(site, "language/english/main.php", "_MD_MYMOD_TITLE=Title");
 				Write(site, "actions/a.php", "<?php\necho _MD_MYMOD_TITLE;\necho _MD_MYMOD_TITLE;\n");
 				Assert.Contains("\"_MD_MYMOD_TITLE\",\"2\"", RunInRoot(site, "checkactivecatalog", "mymod_count.csv"));
+				Environment.SetEnvironmentVariable("MODULE_NAME", "nosuch");
+				bool ok;
+				Assert.Contains("nosuch ... Not found", site.Run("checkactivecatalog", out ok));
+				Assert.False(ok);
 			}
 		}
 

@@ -69,6 +69,11 @@ namespace cubson
 			}
 
 			// The path is joined with backslashes, so it assumes Windows path rules.
+			if (!Directory.Exists(mXoopsRootPath + @"\modules\" + mModuleName))
+			{
+				mLog.AddError(mXoopsRootPath + @"\modules\" + mModuleName + " ... " + CubStrings.NotFound);
+				return false;
+			}
 			doDirectory(mXoopsRootPath + @"\modules\" + mModuleName);
 
 			// If the output file cannot be created, the error is logged and no CSV is written,
