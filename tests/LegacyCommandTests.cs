@@ -126,6 +126,10 @@ namespace CubsonTests
 				Write(site, "language/english/main.php", "_MD_MYMOD_TITLE=Title");
 				Write(site, "actions/a.php", "<?php\necho _MD_MYMOD_TITLE;\necho _MD_MYMOD_TITLE;\n");
 				Assert.Contains("\"_MD_MYMOD_TITLE\",\"2\"", RunInRoot(site, "checkactivecatalog", "mymod_count.csv"));
+				Environment.SetEnvironmentVariable("MODULE_NAME", "nosuch");
+				bool ok;
+				Assert.Contains("nosuch ... Not found", site.Run("checkactivecatalog", out ok));
+				Assert.False(ok);
 			}
 		}
 
@@ -166,6 +170,7 @@ namespace CubsonTests
 				Assert.Contains("\n    \"mymod.phpproj\"\n    {\n    \"ProjRelPath\" = \"T\"", project);
 				Assert.Contains("\n    \"actions\\\\a.php\"\n", project);
 				Assert.DoesNotContain("old.php", project);
+				Assert.DoesNotContain("site.vsp", project);
 				Assert.EndsWith("}\n\"End\"\n", project);
 				site.Run("updateprofile -r vp2003 site.vsp");
 				Assert.Contains("\n    \"modules\\\\mymod\\\\actions\\\\a.php\"\n", File.ReadAllText(site.Root + "/site.vsp"));

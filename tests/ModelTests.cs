@@ -48,7 +48,12 @@ namespace CubsonTests
 					Assert.True(Exists(site, "actions/Item" + char.ToUpper(pattern[0]) + pattern.Substring(1) + "Action.class.php"), pattern);
 				}
 				site.Run("makeaction -a list item");
+				string path = site.Trust + "/modules/mymod/xoops_version.php";
+				string version = File.ReadAllText(path);
+				int chunk = version.IndexOf("##[cubson:adminmenu]");
+				File.WriteAllText(path, version.Substring(0, chunk) + version.Substring(chunk).Replace("'absolute' => false", "'absolute' => true"));
 				site.Run("makeaction -a edit item");
+				Assert.Contains("_ITEM_LIST,\n        'show'     => true,\n        'absolute' => true\n", site.TrustFile("xoops_version.php"));
 				Assert.True(Exists(site, "admin/actions/ItemEditAction.class.php"));
 				Assert.Contains("admin/index.php?action=ItemList", site.TrustFile("xoops_version.php"));
 				Assert.Contains("admin/index.php?action=ItemEdit", site.TrustFile("xoops_version.php"));
@@ -102,9 +107,12 @@ namespace CubsonTests
 		{
 			using(Site site = Site.WithProject())
 			{
+				string path = site.Trust + "/modules/mymod/xoops_version.php";
+				File.WriteAllText(path, File.ReadAllText(path).Replace("##[cubson:adminmenu]\n", ""));
 				foreach(string pattern in new string[]{ "list", "edit", "delete", "view" })
 				{
 					site.Run("maketemplate " + pattern + " item");
+					Assert.StartsWith("<?php", site.TrustFile("xoops_version.php"));
 					Assert.True(Exists(site, "templates/mymod_item_" + pattern + ".html"), pattern);
 					Assert.Contains("'{dirname}_item_" + pattern + ".html'", site.TrustFile("xoops_version.php"));
 				}
@@ -183,6 +191,48 @@ namespace CubsonTests
 				Logger logger = new Logger();
 				Assert.Null(new XMLMappingParser(path + ".missing").Parse(logger));
 				Assert.True(logger.IsError);
+			}
+		}
+
+		/// <summary>
+		/// The smallest command on the parsing base: one table argument.
+		/// </summary>
+		private class ParsingCommand : cubson.Command.Parsing.AbstractParsingCommand
+		{
+			public ParsingCommand()
+			{
+				SetMinParamNumber(1);
+				SetMaxParamNumber(1);
+			}
+
+			protected override bool EnableRunCommand()
+			{
+				return true;
+			}
+
+			protected override string[] GetHelp()
+			{
+				return new string[0];
+			}
+		}
+
+		[Fact]
+		public void AParsingCommandParsesTheTableOfItsArgument()
+		{
+			using(Site site = Site.WithProject())
+			{
+				cubson.MyCUI cui = new cubson.MyCUI();
+				cui.Run("modulename mymod");
+				foreach(string table in new string[]{ "item", "nosuch" })
+				{
+					ParsingCommand command = new ParsingCommand();
+					Logger logger = new Logger();
+					command.SetCUI(cui);
+					command.SetLogger(logger);
+					Assert.True(command.IsPrecondition());
+					command.Run(new string[]{ table });
+					Assert.Equal(table == "nosuch", logger.IsError);
+				}
 			}
 		}
 
