@@ -139,13 +139,13 @@ namespace CubsonTests
 			using(Site site = new Site())
 			{
 				Write(site, "class/index.html", "");
-				Write(site, "actions/a.php", "<?php\n\t#cubson::entity_assign('cat')\n\t#cubson::lazy_load('item', $obj);\n");
+				Write(site, "actions/a.php", "<?php\n\t#cubson::entity_assign('cat')\n\t#cubson::lazy_load('item', $obj);\n\t#cubson::lazy_load('nosuch', $obj);\n");
 				string module = Write(site, "templates/t.html", "  #cubson::html_options('cat', $catArr)\n");
 				site.Run("code-snippet");
 				Assert.Equal("  <!--- cubson::html_options('cat', $catArr) --->\n  <{xoops_optionsArray from=$catArr label=cat_name value=cat_id}>\n", File.ReadAllText(module + "templates/t.html"));
 				string action = File.ReadAllText(module + "actions/a.php");
 				Assert.Contains("\t// cubson::entity_assign('cat')\n\t$catHandler =& xoops_getmodulehandler('cat');", action);
-				Assert.Contains("\n\t#cubson::lazy_load('item', $obj);\n", action);
+				Assert.Contains("\n\t#cubson::lazy_load('item', $obj);\n\t#cubson::lazy_load('nosuch', $obj);\n", action);
 				Assert.DoesNotContain("// cubson::lazy_load", action);
 
 				Write(site, "templates/c.html", "#cubson::html_checkbox_array(cats, 'cat', $catArr)\n#cubson::html_checkbox_array(cats, 'cat', $catArr, $sel)\n");

@@ -41,7 +41,7 @@ namespace CubsonTests
 			using(Site site = Site.WithProject())
 			{
 				site.Run("makefilter item");
-				Assert.True(Exists(site, "forms/ItemFilterForm.class.php"));
+				Assert.Contains("public function fetch()", site.TrustFile("forms/ItemFilterForm.class.php"));
 				foreach(string pattern in new string[]{ "list", "edit", "delete", "view" })
 				{
 					site.Run("makeaction " + pattern + " item");

@@ -64,7 +64,7 @@ namespace cubson.Generator
 			MethodTemplate getDefaultSortKey = new MethodTemplate(klass, AccessLevel.PROTECTED, false, "getDefaultSortKey", none, "void");
 			getDefaultSortKey.AppendCode("return {DIRNAME}_{NAME}_SORT_KEY_DEFAULT;");
 			
-			MethodTemplate fetch = new MethodTemplate(klass, AccessLevel.PROTECTED, false, "fetch", none, "void");
+			MethodTemplate fetch = new MethodTemplate(klass, AccessLevel.PUBLIC, false, "fetch", none, "void");
 			fetch.AppendCode("parent::fetch();");
 			fetch.AppendBreak();
 			fetch.AppendCode("$root =& XCube_Root::getSingleton();");

@@ -73,7 +73,8 @@ namespace cubson.Snippet
 
         /// <summary>
         /// A mapping file under .xml/data takes precedence over the database; if checking for it or
-        /// opening it throws, the MySQL layout is read using the table prefix from mainfile.php.
+        /// opening it throws, the MySQL layout is read using the table prefix from mainfile.php. A
+        /// table that can't be read gives null.
         /// </summary>
         protected DatabaseDataModel getDataModel ( String name )
         {
@@ -93,7 +94,7 @@ namespace cubson.Snippet
                 parser = new MySQLParser ( prefix, ModuleName, name );
             }
 
-            return parser.Parse ( null );
+            return parser.Parse ( new Logger () );
         }
 
     }
