@@ -69,12 +69,13 @@ namespace cubson
 			}
 
 			// The path is joined with backslashes, so it assumes Windows path rules.
-			if (!Directory.Exists(mXoopsRootPath + @"\modules\" + mModuleName))
+			string moduleDir = mXoopsRootPath + @"\modules\" + mModuleName;
+			if (!Directory.Exists(moduleDir))
 			{
-				mLog.AddError(mXoopsRootPath + @"\modules\" + mModuleName + " ... " + CubStrings.NotFound);
+				mLog.AddError(moduleDir + " ... " + CubStrings.NotFound);
 				return false;
 			}
-			doDirectory(mXoopsRootPath + @"\modules\" + mModuleName);
+			doDirectory(moduleDir);
 
 			// If the output file cannot be created, the error is logged and no CSV is written,
 			// although the counts were already gathered.
