@@ -10,7 +10,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate
 	{
 		private List<string> mLine;
 		private bool mHasRendered;
-		private string[] mRendereredBuffer;
+		private string[] mRenderedBuffer;
 
 		public BlockTemplate()
 		{
@@ -33,16 +33,16 @@ namespace ZendeNo.ExtoolsD.SourceTemplate
 		/// </summary>
 		public void Render(TemplateRenderFilter filter)
 		{
-			mRendereredBuffer = new string[mLine.Count];
+			mRenderedBuffer = new string[mLine.Count];
 			for(int i=0; i<mLine.Count; i++)
 			{
 				if(filter != null)
 				{
-					mRendereredBuffer[i] = filter(mLine[i]);
+					mRenderedBuffer[i] = filter(mLine[i]);
 				}
 				else
 				{
-					mRendereredBuffer[i] = mLine[i];
+					mRenderedBuffer[i] = mLine[i];
 				}
 			}
 			mHasRendered = true;
@@ -53,7 +53,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate
 		/// </summary>
 		public string[] GetResult()
 		{
-			return mRendereredBuffer;
+			return mRenderedBuffer;
 		}
 	}
 

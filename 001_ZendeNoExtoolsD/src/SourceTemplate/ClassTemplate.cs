@@ -12,7 +12,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate{
 		private List<ITemplateRenderable> mHeader;
 
 		private bool mHasRendered;
-		private string[] mRendredBuffer;
+		private string[] mRenderedBuffer;
 		private bool mIsAbstract;
 
 		public ITemplateRenderable[] Header{
@@ -146,7 +146,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate{
 			buf.Add("}");
 
 			mHasRendered = true;
-			mRendredBuffer = buf.ToArray();
+			mRenderedBuffer = buf.ToArray();
 		}
 
 		/// <summary>
@@ -154,7 +154,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate{
 		/// </summary>
 		public string[] GetResult(){
 			if(mHasRendered)
-				return mRendredBuffer;
+				return mRenderedBuffer;
 			return new string[0];
 		}
 	}
