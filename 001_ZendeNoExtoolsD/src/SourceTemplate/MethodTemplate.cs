@@ -180,12 +180,11 @@ namespace ZendeNo.ExtoolsD.SourceTemplate
 		
 			// Code
 			buffer.Add("{");
-			// Despite its name, this flag is set after the first block, so blank lines go only
-			// between blocks.
-			bool is_first = false;
+			// Set after the first block, so blank lines go only between blocks.
+			bool after_first = false;
 			foreach(BlockTemplate block in mBlockList)
 			{
-				if(is_first)
+				if(after_first)
 				{
 					buffer.Add("");
 				}
@@ -195,7 +194,7 @@ namespace ZendeNo.ExtoolsD.SourceTemplate
 					// Block lines are indented four spaces inside the braces.
 					buffer.Add("    " + line);
 				}
-				is_first = true;
+				after_first = true;
 			}
 			buffer.Add("}");
 
