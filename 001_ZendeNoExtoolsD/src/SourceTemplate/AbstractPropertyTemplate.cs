@@ -178,8 +178,8 @@ namespace ZendeNo.ExtoolsD.SourceTemplate{
 			buf.Add(");");
 
 			if(filter != null){
-				for(int i2 = 0; i2 < buf.Count; i2++){
-					buf[i2] = filter.Invoke(buf[i2]);
+				for(int j = 0; j < buf.Count; j++){
+					buf[j] = filter.Invoke(buf[j]);
 				}
 			}
 
