@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Security.Permissions;
 
 namespace ZendeNo.ExtoolsD.CUIFramework
 {
@@ -9,11 +7,11 @@ namespace ZendeNo.ExtoolsD.CUIFramework
 	/// </summary>
 	public class GenericCommandFactory : ICommandFactory
 	{
-		private string mSpacename = "";
+		private string mNamespace = "";
 
-		public GenericCommandFactory(string spacename)
+		public GenericCommandFactory(string namespaceName)
 		{
-			mSpacename = spacename;
+			mNamespace = namespaceName;
 		}
 
 		public ICommand CreateInstance(string command_name)
@@ -30,7 +28,7 @@ namespace ZendeNo.ExtoolsD.CUIFramework
 				return null;
 			}
 
-			string classname = mSpacename + "." + XoopsUtils.Ucfirst(command_name);
+			string classname = mNamespace + "." + XoopsUtils.Ucfirst(command_name);
 			Console.WriteLine(classname);
 
 			Type t = null;
@@ -54,9 +52,7 @@ namespace ZendeNo.ExtoolsD.CUIFramework
 
 			// Needs a public parameterless constructor; the cast throws if the type is not an
 			// ICommand.
-			ICommand command = (ICommand)Activator.CreateInstance(t);
-
-			return command;
+			return (ICommand)Activator.CreateInstance(t);
 		}
 	}
 }
