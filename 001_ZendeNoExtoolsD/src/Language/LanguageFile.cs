@@ -67,11 +67,11 @@ namespace ZendeNo.ExtoolsD.Language{
 
 							line = trim(line.Substring(1));
 
-							string messageContext = getStringLiteral(line);
+							string messageKey = getStringLiteral(line);
 							// The key text is looked up again to find where it ends. The +1 skips the
 							// closing quote.
-							int messageEnd = line.IndexOf(messageContext);
-							line = trim(line.Substring(messageEnd + messageContext.Length + 1));
+							int messageEnd = line.IndexOf(messageKey);
+							line = trim(line.Substring(messageEnd + messageKey.Length + 1));
 							if(line.StartsWith(",") && line.Length > 1){
 
 								line = line.Substring(1);
@@ -80,7 +80,7 @@ namespace ZendeNo.ExtoolsD.Language{
 								if(trim(line).StartsWith("'")){
 									messageBody = Regex.Replace(messageBody, @"\\([\\'])", "$1").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("$", "\\$");
 								}
-								mMessages.Add(new Message(messageContext, messageBody));
+								mMessages.Add(new Message(messageKey, messageBody));
 							}
 						}
 					}
@@ -134,8 +134,8 @@ namespace ZendeNo.ExtoolsD.Language{
 		public string[] getMessageNameList(){
 			List<string> list = new List<string>();
 			foreach(Message mess in mMessages.getMessages()){
-				if(mess.Key.ToString().StartsWith(mPrefix + "_")){
-					list.Add(mess.Key.ToString().Substring(mPrefix.Length + 1));
+				if(mess.Key.StartsWith(mPrefix + "_")){
+					list.Add(mess.Key.Substring(mPrefix.Length + 1));
 				}
 			}
 			return list.ToArray();
@@ -176,14 +176,12 @@ namespace ZendeNo.ExtoolsD.Language{
 		/// Only leading spaces and tabs are removed. A line of only blanks is returned as it is.
 		/// </summary>
 		private string trim(string str){
-			string res = str;
 			for(int i = 0; i < str.Length; i++){
 				if((str.Substring(i, 1) != " ") && (str.Substring(i, 1) != "\t")){
-					res = str.Substring(i);
-					return res;
+					return str.Substring(i);
 				}
 			}
-			return res;
+			return str;
 		}
 
 		/// <summary>
