@@ -92,16 +92,14 @@ namespace ZendeNo.ExtoolsD.Language
 
 		public Message getMessage(string key)
 		{
-			Message obj = null;
 			foreach(Message msg in this.mMessages)
 			{
 				if(msg.Key == key)
 				{
-					obj = msg;
-					break;
+					return msg;
 				}
 			}
-			return obj;
+			return null;
 		}
 
 		/// <summary>
