@@ -103,12 +103,12 @@ namespace ZendeNo.ExtoolsD.CUIFramework
 			
 			// 入力された文字を解析して配列を作ります
 			string[] args = buf.Split(' ');
-			string o;
+			string cmd_name;
 			if(args.Length > 0)
 			{
-				o = args[0];
+				cmd_name = args[0];
 				// exitなら終了
-				if(IsExitCommand(o))
+				if(IsExitCommand(cmd_name))
 				{
 					return false;
 				}
