@@ -90,8 +90,7 @@ namespace ZendeNo.ExtoolsD.Mysql
 		protected override DataModelAttribute getField()
 		{
 			DataModelAttribute field = new DataModelAttribute();
-			int fields = mResult.FieldCount;
-			if(fields == 9)
+			if(mResult.FieldCount == 9)
 			{
 				field.Name = mResult.GetValue(0).ToString();
 				field.Type = parseType(mResult.GetValue(1).ToString());
