@@ -77,24 +77,24 @@ namespace ZendeNo.ExtoolsD.Object{
 			}
 			
 			while(dr.Read()){
-				Field nField = new Field();
-				nField.Name = dr.GetValue(0).ToString();
-				nField.Type = parseType(dr.GetValue(1).ToString());
-				nField.Length = parseLength(dr.GetValue(1).ToString());
+				Field field = new Field();
+				field.Name = dr.GetValue(0).ToString();
+				field.Type = parseType(dr.GetValue(1).ToString());
+				field.Length = parseLength(dr.GetValue(1).ToString());
 				// With nine columns, collation sits at index 2, so Null, Key and Default are one
 				// place later than in the shorter layout.
 				if(dr.FieldCount == 9){
-					nField.Required = parseRequired(dr.GetValue(3).ToString());
-					nField.Default = dr.GetValue(5).ToString();
+					field.Required = parseRequired(dr.GetValue(3).ToString());
+					field.Default = dr.GetValue(5).ToString();
 					if(dr.GetValue(4).ToString() == "PRI")
-						ddm.AddPrimaryKey(nField.Name);
+						ddm.AddPrimaryKey(field.Name);
 				}else{
-					nField.Required = parseRequired(dr.GetValue(2).ToString());
-					nField.Default = dr.GetValue(4).ToString();
+					field.Required = parseRequired(dr.GetValue(2).ToString());
+					field.Default = dr.GetValue(4).ToString();
 					if(dr.GetValue(3).ToString() == "PRI")
-						ddm.AddPrimaryKey(nField.Name);
+						ddm.AddPrimaryKey(field.Name);
 				}
-				ddm.AddField(nField);
+				ddm.AddField(field);
 			}
 			dr.Close();
 			
