@@ -13,19 +13,19 @@ namespace cubson.Generator.Project
 	/// </summary>
 	internal class AbstractActionFilterFormGenerator : ModelParsingGenerator
 	{
-		private bool IsAdmin;
+		private bool mIsAdmin;
 		
 		/// <summary>
 		/// The constructor is private, so no code shown here creates an instance.
 		/// </summary>
 		private AbstractActionFilterFormGenerator(DatabaseDataModel model, string dirname, bool isAdmin) : base(model, dirname)
 		{
-			this.IsAdmin = isAdmin;
+			this.mIsAdmin = isAdmin;
 		}
 		
 		public override string GetDirectory()
 		{
-			if (!IsAdmin) {
+			if (!mIsAdmin) {
 				return "forms";
 			}
 			return "admin/forms";
@@ -47,7 +47,7 @@ namespace cubson.Generator.Project
 			// The default sort key is the first field, so a model with no fields throws here.
 			file.AppendCode("@define('{NAME}_SORT_KEY_DEFAULT', {NAME}_SORT_KEY_" + mModel.Fields[0].Name.ToUpper() + ");");
 			
-			ClassTemplate cls = new ClassTemplate((IsAdmin ? "Admin_" : "") + ucfirst(mModel.Name) + "FilterForm", ucfirst(mDirname) + "_AbstractFilterForm");
+			ClassTemplate cls = new ClassTemplate((mIsAdmin ? "Admin_" : "") + ucfirst(mModel.Name) + "FilterForm", ucfirst(mDirname) + "_AbstractFilterForm");
 			cls.Namespace = mDirname;
 			file.AddClass(cls);
 			
