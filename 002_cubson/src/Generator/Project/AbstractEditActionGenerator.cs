@@ -17,7 +17,7 @@ namespace cubson.Generator.Project{
 
 		public override void Generate(string basePath,Logger logger)
 		{
-			string dirname = XoopsUtils.Ucfirst(mDirname);
+			string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
 			// A single "void" entry marks methods that take no parameters.
 			ParamType[] voidParams = new ParamType[1];
@@ -29,7 +29,7 @@ namespace cubson.Generator.Project{
 			// abstract method.
 			file.IsGuard = true;
 
-			ClassTemplate managerClass = new ClassTemplate(true,"AbstractEditAction",dirname+"_AbstractAction");
+			ClassTemplate managerClass = new ClassTemplate(true,"AbstractEditAction",ucdirname+"_AbstractAction");
 			managerClass.Namespace = mDirname;
 			file.AddClass(managerClass);
 
