@@ -29,21 +29,21 @@ namespace cubson.Generator.Project{
 			// abstract method.
 			file.IsGuard = true;
 
-			ClassTemplate managerClass = new ClassTemplate(true,"AbstractEditAction",ucdirname+"_AbstractAction");
-			managerClass.Namespace = mDirname;
-			file.AddClass(managerClass);
+			ClassTemplate cls = new ClassTemplate(true,"AbstractEditAction",ucdirname+"_AbstractAction");
+			cls.Namespace = mDirname;
+			file.AddClass(cls);
 
-			managerClass.AddProperty(new PropertyTemplate("mObject","null","XoopsSimpleObject"));
-			managerClass.AddProperty(new PropertyTemplate("mObjectHandler","null","XoopsObjectGenericHandler"));
-			managerClass.AddProperty(new PropertyTemplate("mActionForm","null","XCube_ActionForm"));
+			cls.AddProperty(new PropertyTemplate("mObject","null","XoopsSimpleObject"));
+			cls.AddProperty(new PropertyTemplate("mObjectHandler","null","XoopsObjectGenericHandler"));
+			cls.AddProperty(new PropertyTemplate("mActionForm","null","XCube_ActionForm"));
 
-			managerClass.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,false,"_getId",voidParams,"int"));
-			managerClass.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,true,"_getHandler",voidParams,"XoopsObjectGenericHandler"));
-			managerClass.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,false,"_setupActionForm",voidParams,"void"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,false,"_getId",voidParams,"int"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,true,"_getHandler",voidParams,"XoopsObjectGenericHandler"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED,false,"_setupActionForm",voidParams,"void"));
 
 			// Methods built with the class passed in are attached to it on construction, unlike
 			// the earlier AddMethod calls.
-			MethodTemplate _setupObject = new MethodTemplate(managerClass,AccessLevel.PROTECTED,false,"_setupObject",voidParams,"void");
+			MethodTemplate _setupObject = new MethodTemplate(cls,AccessLevel.PROTECTED,false,"_setupObject",voidParams,"void");
 			_setupObject.AppendCode("$id = $this->_getId();");
 			_setupObject.AppendBreak();
 			_setupObject.AppendCode("$this->mObjectHandler =& $this->_getHandler();");
@@ -57,17 +57,17 @@ namespace cubson.Generator.Project{
 			_setupObject.AppendCode("    $this->mObject =& $this->mObjectHandler->create();");
 			_setupObject.AppendCode("}");
 			
-			MethodTemplate _isEnableCreate = new MethodTemplate(managerClass,AccessLevel.PROTECTED,false,"_isEnableCreate",voidParams,"bool");
+			MethodTemplate _isEnableCreate = new MethodTemplate(cls,AccessLevel.PROTECTED,false,"_isEnableCreate",voidParams,"bool");
 			_isEnableCreate.AppendCode("return true;");
 			
-			MethodTemplate prepare = new MethodTemplate(managerClass,AccessLevel.PUBLIC,false,"prepare",voidParams,"bool");
+			MethodTemplate prepare = new MethodTemplate(cls,AccessLevel.PUBLIC,false,"prepare",voidParams,"bool");
 			// The object is set up before the form, since the later views load the form from it.
 			prepare.AppendCode("$this->_setupObject();");
 			prepare.AppendCode("$this->_setupActionForm();");
 			prepare.AppendBreak();
 			prepare.AppendCode("return true;");
 			
-			MethodTemplate getDefaultView = new MethodTemplate(managerClass,AccessLevel.PUBLIC,false,"getDefaultView",voidParams,"Enum");
+			MethodTemplate getDefaultView = new MethodTemplate(cls,AccessLevel.PUBLIC,false,"getDefaultView",voidParams,"Enum");
 			getDefaultView.AppendCode("if($this->mObject == null)");
 			getDefaultView.AppendCode("{");
 			getDefaultView.AppendCode("    return {DIRNAME}_FRAME_VIEW_ERROR;");
@@ -77,7 +77,7 @@ namespace cubson.Generator.Project{
 			getDefaultView.AppendBreak();
 			getDefaultView.AppendCode("return {DIRNAME}_FRAME_VIEW_INPUT;");
 
-			MethodTemplate execute = new MethodTemplate(managerClass,AccessLevel.PUBLIC,false,"execute",voidParams,"Enum");
+			MethodTemplate execute = new MethodTemplate(cls,AccessLevel.PUBLIC,false,"execute",voidParams,"Enum");
 			execute.AppendCode("if ($this->mObject == null)");
 			execute.AppendCode("{");
 			execute.AppendCode("    return {DIRNAME}_FRAME_VIEW_ERROR;");
@@ -106,7 +106,7 @@ namespace cubson.Generator.Project{
 			execute.AppendBreak();
 			execute.AppendCode("return $this->_doExecute();");
 
-			MethodTemplate _doExecute = new MethodTemplate(managerClass,AccessLevel.PROTECTED,false,"_doExecute",voidParams,"Enum");
+			MethodTemplate _doExecute = new MethodTemplate(cls,AccessLevel.PROTECTED,false,"_doExecute",voidParams,"Enum");
 			_doExecute.AppendCode("if($this->mObjectHandler->insert($this->mObject))");
 			_doExecute.AppendCode("{");
 			_doExecute.AppendCode("    return {DIRNAME}_FRAME_VIEW_SUCCESS;");
