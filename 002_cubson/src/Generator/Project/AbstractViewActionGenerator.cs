@@ -17,7 +17,7 @@ namespace cubson.Generator.Project {
 		}
 
 		public override void Generate(string basePath, Logger logger) {
-			string dirname = XoopsUtils.Ucfirst(this.mDirname);
+			string ucdirname = XoopsUtils.Ucfirst(this.mDirname);
 
 			ParamType[] nullParams = new ParamType[1];
 			nullParams[0].type = "void";
@@ -25,7 +25,7 @@ namespace cubson.Generator.Project {
 			FileTemplate file = new FileTemplate(this.mDirname, "AbstractViewAction.class.php");
 			file.IsGuard = true;
 
-			ClassTemplate cls = new ClassTemplate(true, "AbstractViewAction", dirname + "_AbstractAction");
+			ClassTemplate cls = new ClassTemplate(true, "AbstractViewAction", ucdirname + "_AbstractAction");
 			cls.Namespace = mDirname;
 			file.AddClass(cls);
 
