@@ -19,8 +19,8 @@ namespace cubson.Generator.Project {
 		public override void Generate(string basePath, Logger logger) {
 			string ucdirname = XoopsUtils.Ucfirst(this.mDirname);
 
-			ParamType[] nullParams = new ParamType[1];
-			nullParams[0].type = "void";
+			ParamType[] voidParams = new ParamType[1];
+			voidParams[0].type = "void";
 
 			FileTemplate file = new FileTemplate(this.mDirname, "AbstractViewAction.class.php");
 			file.IsGuard = true;
@@ -35,11 +35,11 @@ namespace cubson.Generator.Project {
 
 			// _getId and _getHandler are added without a body; the second flag makes _getHandler
 			// differ from _getId, and the emitted subclasses supply them.
-			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getId", nullParams, "int"));
-			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", nullParams, "&XoopsObjectGenericHandler"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getId", voidParams, "int"));
+			cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", voidParams, "&XoopsObjectGenericHandler"));
 
 			// _setupObject
-			MethodTemplate method = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "_setupObject", nullParams, "void");
+			MethodTemplate method = new MethodTemplate(cls, AccessLevel.PROTECTED, false, "_setupObject", voidParams, "void");
 			method.AppendCode("$id = $this->_getId();");
 			method.AppendBreak();
 
@@ -49,14 +49,14 @@ namespace cubson.Generator.Project {
 			method.AppendCode("$this->mObject =& $this->mObjectHandler->get($id);");
 
 			// prepare
-			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "prepare", nullParams, "bool");
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "prepare", voidParams, "bool");
 			// prepare fails when get returned no object, so a missing id stops the request before
 			// execute runs.
 			method.AppendCode("$this->_setupObject();");
 			method.AppendCode("return is_object($this->mObject);");
 
 			// getDefaultView
-			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getDefaultView", nullParams, "Enum");
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "getDefaultView", voidParams, "Enum");
 			// Checked again here so calling getDefaultView without prepare still gives the error
 			// view.
 			method.AppendCode("if($this->mObject == null)");
@@ -68,7 +68,7 @@ namespace cubson.Generator.Project {
 			method.AppendCode("return {DIRNAME}_FRAME_VIEW_SUCCESS;");
 
 			// execute
-			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "execute", nullParams, "Enum");
+			method = new MethodTemplate(cls, AccessLevel.PUBLIC, false, "execute", voidParams, "Enum");
 			method.AppendCode("return $this->getDefaultView();");
 
 			file.Render(new TemplateRenderFilter(filter));
