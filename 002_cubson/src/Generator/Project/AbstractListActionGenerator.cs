@@ -23,14 +23,14 @@ namespace cubson.Generator.Project
         {
             // The PHP class prefix uses the dirname with its first letter upper-cased, e.g. "news"
             // gives "News_AbstractAction".
-            string modifydir = XoopsUtils.Ucfirst(mDirname);
+            string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
             ParamType[] dummyParam = new ParamType[1];
             dummyParam[0].type = "void";
 
             FileTemplate file = new FileTemplate(mDirname, "AbstractListAction.class.php");
             file.IsGuard = true;
-            ClassTemplate cls = new ClassTemplate(true, "AbstractListAction", modifydir + "_AbstractAction");
+            ClassTemplate cls = new ClassTemplate(true, "AbstractListAction", ucdirname + "_AbstractAction");
 
             cls.Namespace = mDirname;
             file.AddClass(cls);
@@ -39,11 +39,11 @@ namespace cubson.Generator.Project
             file.AddRequireFile("XOOPS_ROOT_PATH", "/core/XCube_PageNavigator.class.php");
 
             cls.AddProperty(new PropertyTemplate("mObjects", "null", "XoopsSimpleObject[]"));
-            cls.AddProperty(new PropertyTemplate("mFilter", "null", modifydir + "_AbstractFilterForm"));
+            cls.AddProperty(new PropertyTemplate("mFilter", "null", ucdirname + "_AbstractFilterForm"));
 
             // A leading "&" on the return type marks a PHP return by reference.
             cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getHandler", dummyParam, "&XoopsObjectGenericHandler"));
-            cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getFilterForm", dummyParam, "&" + modifydir + "_AbstractFilterForm"));
+            cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, true, "_getFilterForm", dummyParam, "&" + ucdirname + "_AbstractFilterForm"));
             cls.AddMethod(new MethodTemplate(AccessLevel.PROTECTED, false, "_getBaseUrl", dummyParam, "string"));
 
             MethodTemplate method = new MethodTemplate(cls, AccessLevel.PROTECTED, true, "_getPageNavi", dummyParam, "&XCube_PageNavigator");
