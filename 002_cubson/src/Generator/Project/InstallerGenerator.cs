@@ -26,16 +26,16 @@ namespace cubson.Generator.Project {
 		/// name.
 		/// </summary>
 		public void Generate(string basePath, Logger logger) {
-			string dirname = XoopsUtils.Ucfirst(mDirname);
+			string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
 			// A single "void" parameter is how this template library describes a PHP method with
 			// no arguments; params0 is reused by every such method below.
 			ParamType[] params0 = new ParamType[1];
 			params0[0].type = "void";
 
-			FileTemplate file = new FileTemplate(this.mDirname, dirname + "Installer.class.php");
+			FileTemplate file = new FileTemplate(this.mDirname, ucdirname + "Installer.class.php");
 			file.IsGuard = true;
-			file.AddRequireFile(this.mDirname.ToUpper() + "_TRUST_PATH", "/admin/class/installer/" + dirname + "InstallUtils.class.php");
+			file.AddRequireFile(this.mDirname.ToUpper() + "_TRUST_PATH", "/admin/class/installer/" + ucdirname + "InstallUtils.class.php");
 
 			ClassTemplate cls = new ClassTemplate("Installer");
 			cls.Namespace = this.mDirname;
