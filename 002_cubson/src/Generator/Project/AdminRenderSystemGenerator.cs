@@ -25,7 +25,7 @@ namespace cubson.Generator.Project
 
 		public void Generate(string basePath,Logger logger)
 		{
-			string Dirname = XoopsUtils.Ucfirst(mDirname);
+			string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
 			ParamType[] ppt1;
 			ParamType[] ppt2;
@@ -43,7 +43,7 @@ namespace cubson.Generator.Project
 
 			FileTemplate file = new FileTemplate(
 				mDirname,
-				Dirname + "AdminRenderSystem.class.php"
+				ucdirname + "AdminRenderSystem.class.php"
 			);
 
 			file.IsGuard = true;
