@@ -88,13 +88,13 @@ namespace cubson.Generator.Project
 			// gives "foo" and "Foo". A trailing '/' gives an empty name, and a path with only
 			// backslashes is used whole.
 			string dirname		= basePath.Substring(basePath.LastIndexOf('/') + 1);
-			string Dirname		= XoopsUtils.Ucfirst(dirname);
+			string ucdirname		= XoopsUtils.Ucfirst(dirname);
 
 			out1.WriteLine("<h4>Delegate List</h4>");
 			out1.WriteLine("");
 			out1.WriteLine("<h5>Module." + dirname + ".Global.Event.GetAssetManager</h5>");
 			out1.WriteLine("<dl>");
-			out1.WriteLine("  <dt>" + Dirname + "_AssetManager</dt><dd>&$obj</dd>");
+			out1.WriteLine("  <dt>" + ucdirname + "_AssetManager</dt><dd>&$obj</dd>");
 			out1.WriteLine("  <dt>string</dt><dd>$dirname</dd>");
 			out1.WriteLine("</dl>");
 			out1.WriteLine("");
