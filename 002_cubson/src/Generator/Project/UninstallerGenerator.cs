@@ -22,7 +22,7 @@ namespace cubson.Generator.Project
         }
         public void Generate(String basePath, Logger logger)
         {
-            String subClass = XoopsUtils.Ucfirst(mDirname);
+            String ucdirname = XoopsUtils.Ucfirst(mDirname);
 
             ParamType[] voidParam = new ParamType[1];
                         // Assigning a field of voidParam[0] works only if ParamType is a struct; a
@@ -30,13 +30,13 @@ namespace cubson.Generator.Project
                         voidParam[0].type = "void";
 
             FileTemplate uninstallerTemplate
-                = new FileTemplate(mDirname, subClass + "Uninstaller.class.php");
+                = new FileTemplate(mDirname, ucdirname + "Uninstaller.class.php");
             uninstallerTemplate.IsGuard = true;
             // The uninstaller depends on the InstallUtils class generated for the same module,
             // loaded through the module's own trust-path constant.
             uninstallerTemplate.AddRequireFile(
                 mDirname.ToUpper() + "_TRUST_PATH",
-                "/admin/class/installer/" + subClass + "InstallUtils.class.php");
+                "/admin/class/installer/" + ucdirname + "InstallUtils.class.php");
 
             ClassTemplate uninstallClass = new ClassTemplate("Uninstaller");
             uninstallClass.Namespace = mDirname;
