@@ -26,7 +26,7 @@ namespace cubson.Generator.Project
             // bSp prefixes every constant name, e.g. "news" yields NEWS_TRUST_PATH and
             // _MI_NEWS_LANG_NEWS.
             string bSp = mDirname.ToUpper();
-            string subClass = XoopsUtils.Ucfirst(mDirname);
+            string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
             FileTemplate trustVersionTemplate
                 = new FileTemplate(mDirname, "xoops_version.php");
@@ -38,7 +38,7 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("}");
             trustVersionTemplate.AppendBreak();
 
-            trustVersionTemplate.AppendCode("require_once "+bSp+"_TRUST_PATH . '/class/"+subClass+"Utils.class.php';");
+            trustVersionTemplate.AppendCode("require_once "+bSp+"_TRUST_PATH . '/class/"+ucdirname+"Utils.class.php';");
             trustVersionTemplate.AppendBreak();
 
             trustVersionTemplate.AppendCode("//");
@@ -63,20 +63,20 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("$modversion['legacy_installer'] = array(");
             trustVersionTemplate.AppendCode("    'installer'   => array(");
             trustVersionTemplate.AppendCode("        'class'     => 'Installer',");
-            trustVersionTemplate.AppendCode("        'namespace' => '"+subClass+"',");
+            trustVersionTemplate.AppendCode("        'namespace' => '"+ucdirname+"',");
             // These file paths must match the directory and class names the uninstaller generator
             // and related generators write.
-            trustVersionTemplate.AppendCode("        'filepath'  => "+bSp+"_TRUST_PATH . '/admin/class/installer/"+subClass+"Installer.class.php'");
+            trustVersionTemplate.AppendCode("        'filepath'  => "+bSp+"_TRUST_PATH . '/admin/class/installer/"+ucdirname+"Installer.class.php'");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("    'uninstaller' => array(");
             trustVersionTemplate.AppendCode("        'class'     => 'Uninstaller',");
-            trustVersionTemplate.AppendCode("        'namespace' => '" + subClass + "',");
-            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + subClass + "Uninstaller.class.php'");
+            trustVersionTemplate.AppendCode("        'namespace' => '" + ucdirname + "',");
+            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Uninstaller.class.php'");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("    'updater' => array(");
             trustVersionTemplate.AppendCode("        'class'     => 'Updater',");
-            trustVersionTemplate.AppendCode("        'namespace' => '" + subClass + "',");
-            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + subClass + "Updater.class.php'");
+            trustVersionTemplate.AppendCode("        'namespace' => '" + ucdirname + "',");
+            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Updater.class.php'");
             trustVersionTemplate.AppendCode("    )");
             trustVersionTemplate.AppendCode(");");
             trustVersionTemplate.AppendCode("$modversion['disable_legacy_2nd_installer'] = false;");
