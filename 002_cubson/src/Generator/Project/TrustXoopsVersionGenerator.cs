@@ -23,32 +23,32 @@ namespace cubson.Generator.Project
         }
         public void Generate(String basePath, Logger logger)
         {
-            // bSp prefixes every constant name, e.g. "news" yields NEWS_TRUST_PATH and
+            // upperDirname prefixes every constant name, e.g. "news" yields NEWS_TRUST_PATH and
             // _MI_NEWS_LANG_NEWS.
-            string bSp = mDirname.ToUpper();
+            string upperDirname = mDirname.ToUpper();
             string ucdirname = XoopsUtils.Ucfirst(mDirname);
 
             FileTemplate trustVersionTemplate
                 = new FileTemplate(mDirname, "xoops_version.php");
             trustVersionTemplate.IsGuard = true;
             // The guard lets several files define the trust path without a redefinition notice.
-            trustVersionTemplate.AppendCode("if(!defined('"+bSp+"_TRUST_PATH'))");
+            trustVersionTemplate.AppendCode("if(!defined('"+upperDirname+"_TRUST_PATH'))");
             trustVersionTemplate.AppendCode("{");
-            trustVersionTemplate.AppendCode("    define('"+bSp+"_TRUST_PATH',XOOPS_TRUST_PATH . '/modules/"+mDirname+"');");
+            trustVersionTemplate.AppendCode("    define('"+upperDirname+"_TRUST_PATH',XOOPS_TRUST_PATH . '/modules/"+mDirname+"');");
             trustVersionTemplate.AppendCode("}");
             trustVersionTemplate.AppendBreak();
 
-            trustVersionTemplate.AppendCode("require_once "+bSp+"_TRUST_PATH . '/class/"+ucdirname+"Utils.class.php';");
+            trustVersionTemplate.AppendCode("require_once "+upperDirname+"_TRUST_PATH . '/class/"+ucdirname+"Utils.class.php';");
             trustVersionTemplate.AppendBreak();
 
             trustVersionTemplate.AppendCode("//");
             trustVersionTemplate.AppendCode("// Define a basic manifesto.");
             trustVersionTemplate.AppendCode("//");
-            trustVersionTemplate.AppendCode("$modversion['name'] = _MI_" + bSp + "_LANG_" + bSp + ";");
+            trustVersionTemplate.AppendCode("$modversion['name'] = _MI_" + upperDirname + "_LANG_" + upperDirname + ";");
             trustVersionTemplate.AppendCode("$modversion['version'] = 0.01;");
-            trustVersionTemplate.AppendCode("$modversion['description'] = _MI_" + bSp + "_DESC_" + bSp + ";");
-            trustVersionTemplate.AppendCode("$modversion['author'] = _MI_" + bSp + "_LANG_AUTHOR;");
-            trustVersionTemplate.AppendCode("$modversion['credits'] = _MI_" + bSp + "_LANG_CREDITS;");
+            trustVersionTemplate.AppendCode("$modversion['description'] = _MI_" + upperDirname + "_DESC_" + upperDirname + ";");
+            trustVersionTemplate.AppendCode("$modversion['author'] = _MI_" + upperDirname + "_LANG_AUTHOR;");
+            trustVersionTemplate.AppendCode("$modversion['credits'] = _MI_" + upperDirname + "_LANG_CREDITS;");
             trustVersionTemplate.AppendCode("$modversion['help'] = 'help.html';");
             trustVersionTemplate.AppendCode("$modversion['license'] = 'GPL';");
             trustVersionTemplate.AppendCode("$modversion['official'] = 0;");
@@ -66,17 +66,17 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("        'namespace' => '"+ucdirname+"',");
             // These file paths must match the directory and class names the uninstaller generator
             // and related generators write.
-            trustVersionTemplate.AppendCode("        'filepath'  => "+bSp+"_TRUST_PATH . '/admin/class/installer/"+ucdirname+"Installer.class.php'");
+            trustVersionTemplate.AppendCode("        'filepath'  => "+upperDirname+"_TRUST_PATH . '/admin/class/installer/"+ucdirname+"Installer.class.php'");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("    'uninstaller' => array(");
             trustVersionTemplate.AppendCode("        'class'     => 'Uninstaller',");
             trustVersionTemplate.AppendCode("        'namespace' => '" + ucdirname + "',");
-            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Uninstaller.class.php'");
+            trustVersionTemplate.AppendCode("        'filepath'  => " + upperDirname + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Uninstaller.class.php'");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("    'updater' => array(");
             trustVersionTemplate.AppendCode("        'class'     => 'Updater',");
             trustVersionTemplate.AppendCode("        'namespace' => '" + ucdirname + "',");
-            trustVersionTemplate.AppendCode("        'filepath'  => " + bSp + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Updater.class.php'");
+            trustVersionTemplate.AppendCode("        'filepath'  => " + upperDirname + "_TRUST_PATH . '/admin/class/installer/" + ucdirname + "Updater.class.php'");
             trustVersionTemplate.AppendCode("    )");
             trustVersionTemplate.AppendCode(");");
             trustVersionTemplate.AppendCode("$modversion['disable_legacy_2nd_installer'] = false;");
@@ -101,7 +101,7 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("/*");
             trustVersionTemplate.AppendCode("    array(");
             trustVersionTemplate.AppendCode("        'file'        => '{dirname}_xxx.html',");
-            trustVersionTemplate.AppendCode("        'description' => _MI_" + bSp + "_TPL_XXX");
+            trustVersionTemplate.AppendCode("        'description' => _MI_" + upperDirname + "_TPL_XXX");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("*/");
             trustVersionTemplate.AppendCode("##[cubson:templates]");
@@ -117,9 +117,9 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("$modversion['adminmenu'] = array(");
             trustVersionTemplate.AppendCode("/*");
             trustVersionTemplate.AppendCode("    array(");
-            trustVersionTemplate.AppendCode("        'title'    => _MI_" + bSp + "_LANG_XXXX,");
+            trustVersionTemplate.AppendCode("        'title'    => _MI_" + upperDirname + "_LANG_XXXX,");
             trustVersionTemplate.AppendCode("        'link'     => 'admin/index.php?action=xxx',");
-            trustVersionTemplate.AppendCode("        'keywords' => _MI_" + bSp + "_KEYWORD_XXX,");
+            trustVersionTemplate.AppendCode("        'keywords' => _MI_" + upperDirname + "_KEYWORD_XXX,");
             trustVersionTemplate.AppendCode("        'show'     => true,");
             trustVersionTemplate.AppendCode("        'absolute' => false");
             trustVersionTemplate.AppendCode("    ),");
@@ -137,7 +137,7 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("$modversion['sub'] = array(");
             trustVersionTemplate.AppendCode("/*");
             trustVersionTemplate.AppendCode("    array(");
-            trustVersionTemplate.AppendCode("        'name' => _MI_" + bSp + "_LANG_SUB_XXX,");
+            trustVersionTemplate.AppendCode("        'name' => _MI_" + upperDirname + "_LANG_SUB_XXX,");
             trustVersionTemplate.AppendCode("        'url'  => 'index.php?action=XXX'");
             trustVersionTemplate.AppendCode("    ),");
             trustVersionTemplate.AppendCode("*/");
@@ -153,8 +153,8 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("/*");
             trustVersionTemplate.AppendCode("    array(");
             trustVersionTemplate.AppendCode("        'name'          => 'xxxx',");
-            trustVersionTemplate.AppendCode("        'title'         => '_MI_" + bSp + "_TITLE_XXXX',");
-            trustVersionTemplate.AppendCode("        'description'   => '_MI_" + bSp + "_DESC_XXXX',");
+            trustVersionTemplate.AppendCode("        'title'         => '_MI_" + upperDirname + "_TITLE_XXXX',");
+            trustVersionTemplate.AppendCode("        'description'   => '_MI_" + upperDirname + "_DESC_XXXX',");
             trustVersionTemplate.AppendCode("        'formtype'      => 'xxxx',");
             trustVersionTemplate.AppendCode("        'valuetype'     => 'xxx',");
             trustVersionTemplate.AppendCode("        'options'       => array(xxx => xxx,xxx => xxx),");
@@ -175,8 +175,8 @@ namespace cubson.Generator.Project
             trustVersionTemplate.AppendCode("        'func_num'          => x,");
             trustVersionTemplate.AppendCode("        'file'              => 'xxxBlock.class.php',");
             trustVersionTemplate.AppendCode("        'class'             => 'xxx',");
-            trustVersionTemplate.AppendCode("        'name'              => _MI_" + bSp + "_BLOCK_NAME_xxx,");
-            trustVersionTemplate.AppendCode("        'description'       => _MI_" + bSp + "_BLOCK_DESC_xxx,");
+            trustVersionTemplate.AppendCode("        'name'              => _MI_" + upperDirname + "_BLOCK_NAME_xxx,");
+            trustVersionTemplate.AppendCode("        'description'       => _MI_" + upperDirname + "_BLOCK_DESC_xxx,");
             trustVersionTemplate.AppendCode("        'options'           => '',");
             trustVersionTemplate.AppendCode("        'template'          => '{dirname}_block_xxx.html',");
             trustVersionTemplate.AppendCode("        'show_all_module'   => true,");
