@@ -62,12 +62,12 @@ namespace cubson.Generator.Project
 			                                                                              noArgs,
 			                                                                              "void");
 			constructor.AppendCode ("$this->mLog = new Legacy_ModuleInstallLog();");
-			SourceTemplate.ParamType[] isForceMode = new SourceTemplate.ParamType[1];
-			isForceMode [0].type = "bool";
-			isForceMode [0].name = "$isForceMode";
+			SourceTemplate.ParamType[] forceModeParam = new SourceTemplate.ParamType[1];
+			forceModeParam [0].type = "bool";
+			forceModeParam [0].name = "$isForceMode";
 			SourceTemplate.MethodTemplate setForceMode =
 				new SourceTemplate.MethodTemplate (classTemplate, SourceTemplate.AccessLevel.PUBLIC, false, "setForceMode",
-				                                   isForceMode, "void");
+				                                   forceModeParam, "void");
 			setForceMode.AppendCode ("$this->_mForceMode = $isForceMode;");
 
 			SourceTemplate.ParamType[] currModuleArgs = new SourceTemplate.ParamType[1];
