@@ -9,10 +9,10 @@ namespace cubson.Generator.Project {
 	/// Writes an empty &lt;name&gt;.sql file into the module's sql folder.
 	/// </summary>
 	class TrustSQLGenerator : IProjectGenerator {
-		private string mSQL;
+		private string mSqlName;
 
 		public TrustSQLGenerator(string sqlName) {
-			this.mSQL = sqlName;
+			this.mSqlName = sqlName;
 		}
 
 		public string GetDirectory() {
@@ -22,7 +22,7 @@ namespace cubson.Generator.Project {
 		public void Generate(string basePath, Logger logger)
 		{
 			// Only the file name is set; no content is added before saving.
-			PlaneFileTemplate file = new PlaneFileTemplate(this.mSQL + ".sql");
+			PlaneFileTemplate file = new PlaneFileTemplate(this.mSqlName + ".sql");
 			file.SaveTo(basePath + "/" + GetDirectory(), logger);
 		}
 	}
