@@ -144,13 +144,13 @@ namespace cubson.Generator
 			klass.AppendChild(id);
 			
 			foreach (Field field in model.Fields) {
-				bool isProperty = false;
+				bool isPrimaryKey = false;
 				foreach (string column in model.PrimaryKeys) {
 					if (column == field.Name) {
-						isProperty = true;
+						isPrimaryKey = true;
 					}
 				}
-				if (!isProperty) {
+				if (!isPrimaryKey) {
 					XmlNode property = mDocument.CreateElement("property");
 					property.Attributes.Append(createAttribute("name", field.Name.ToLower()));
 					property.Attributes.Append(createAttribute("type", LegacyUtils.ConvertDTYPE(field.Type)));
