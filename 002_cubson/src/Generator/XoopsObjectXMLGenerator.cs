@@ -166,7 +166,7 @@ namespace cubson.Generator
 					}
 
 					if(field.Default != null && field.Default.Length > 0) {
-						property.Attributes.Append(createAttribute("default", field.Default.ToString()));
+						property.Attributes.Append(createAttribute("default", field.Default));
 					}
 					
 					// A column named x_y (exactly one underscore) is treated as a foreign key. It
