@@ -25,25 +25,25 @@ namespace cubson.Generator.Action
 			// the upper-cased dirname.
 			mFile.AddRequireFile(mDirname.ToUpper() + "_TRUST_PATH", "/class/AbstractDeleteAction.class.php");
 
-			ClassTemplate className = new ClassTemplate( this.GetClassPrefix() + "DeleteAction", ucfirst(mDirname) + "_AbstractDeleteAction" );
-			className.Namespace = mDirname;
-			mFile.AddClass(className);
+			ClassTemplate classTemplate = new ClassTemplate( this.GetClassPrefix() + "DeleteAction", ucfirst(mDirname) + "_AbstractDeleteAction" );
+			classTemplate.Namespace = mDirname;
+			mFile.AddClass(classTemplate);
 
-			MethodTemplate methodGetId = new MethodTemplate(className, AccessLevel.PRIVATE, false , "_getId", paramVoid, "int");
+			MethodTemplate methodGetId = new MethodTemplate(classTemplate, AccessLevel.PRIVATE, false , "_getId", paramVoid, "int");
 			// Only the first primary key is read from the request; a model without primary keys
 			// throws here, and compound keys are not passed on.
 			methodGetId.AppendCode("return $this->mRoot->mContext->mRequest->getRequest('" + mModel.PrimaryKeys[0] + "');");
 
-			MethodTemplate methodGetHandler = new MethodTemplate(className, AccessLevel.PRIVATE, true, "_getHandler", paramVoid, ucfirst(mDirname) + "_" + ucfirst(mModel.Name) + "Handler");
+			MethodTemplate methodGetHandler = new MethodTemplate(classTemplate, AccessLevel.PRIVATE, true, "_getHandler", paramVoid, ucfirst(mDirname) + "_" + ucfirst(mModel.Name) + "Handler");
 			methodGetHandler.AppendCode("$handler =& $this->mAsset->getObject('handler', '{Name}');");
 			methodGetHandler.AppendCode("return $handler;");
 			
-			MethodTemplate methodSetup = new MethodTemplate(className, AccessLevel.PRIVATE, false, "_setupActionForm", paramVoid, "void");
+			MethodTemplate methodSetup = new MethodTemplate(classTemplate, AccessLevel.PRIVATE, false, "_setupActionForm", paramVoid, "void");
 			// The last two form arguments are the admin flag and the mode "delete".
 			methodSetup.AppendCode("$this->mActionForm =& $this->mAsset->getObject('form', '{Name}'," + (IsAdmin ? "true" : "false") + ",'delete');");
 			methodSetup.AppendCode("$this->mActionForm->prepare();");
 
-			MethodTemplate method_executeViewInput = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewInput", paramView, "void");
+			MethodTemplate method_executeViewInput = new MethodTemplate(classTemplate, AccessLevel.PROTECTED, false, "executeViewInput", paramView, "void");
 			// Public templates are prefixed with the module's dirname at run time; admin templates
 			// use the bare name, e.g. "item_delete.html".
 			method_executeViewInput.AppendCode("$render->setTemplateName(" + (IsAdmin ? "'" : "$this->mAsset->mDirname . '_") + "{_name_}_delete.html');");
@@ -51,15 +51,15 @@ namespace cubson.Generator.Action
 			method_executeViewInput.AppendCode("#cubson::lazy_load('{name}', $this->mObject);");
 			method_executeViewInput.AppendCode("$render->setAttribute('object', $this->mObject);");
 
-			MethodTemplate method_executeViewSuccess = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewSuccess", paramView, "void");
+			MethodTemplate method_executeViewSuccess = new MethodTemplate(classTemplate, AccessLevel.PROTECTED, false, "executeViewSuccess", paramView, "void");
 			// Success and cancel both forward to the model's list action; failure redirects there
 			// with an error message.
 			method_executeViewSuccess.AppendCode("$this->mRoot->mController->executeForward('./index.php?action={Name}List');");
 
-			MethodTemplate method_executeViewError = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewError", paramView, "void");
+			MethodTemplate method_executeViewError = new MethodTemplate(classTemplate, AccessLevel.PROTECTED, false, "executeViewError", paramView, "void");
 			method_executeViewError.AppendCode("$this->mRoot->mController->executeRedirect('./index.php?action={Name}List', 1, _MD_{DIRNAME}_ERROR_DBUPDATE_FAILED);");
 
-			MethodTemplate method_executeViewCancel = new MethodTemplate(className, AccessLevel.PROTECTED, false, "executeViewCancel", paramView, "void");
+			MethodTemplate method_executeViewCancel = new MethodTemplate(classTemplate, AccessLevel.PROTECTED, false, "executeViewCancel", paramView, "void");
 			method_executeViewCancel.AppendCode("$this->mRoot->mController->executeForward('./index.php?action={Name}List');");
 		}
 	}
