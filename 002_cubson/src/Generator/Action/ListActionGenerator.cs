@@ -53,11 +53,11 @@ namespace cubson.Generator.Action
 			MethodTemplate getFilterForm;
 			// Builds the filter form class name; for example, dirname "foo", model "item" and
 			// admin give Foo_Admin_ItemFilterForm.
-			string separetor=ucfirst( mDirname );
-			if( IsAdmin ){ separetor+= "_Admin"; }
-			separetor += "_" + ucfirst(mModel.Name) + "FilterForm";
+			string filterFormClass=ucfirst( mDirname );
+			if( IsAdmin ){ filterFormClass+= "_Admin"; }
+			filterFormClass += "_" + ucfirst(mModel.Name) + "FilterForm";
 			getFilterForm = new MethodTemplate(clazz, AccessLevel.PROTECTED,
-				true, "_getFilterForm", paramVoid, separetor );
+				true, "_getFilterForm", paramVoid, filterFormClass );
 
 			getFilterForm.AppendCode("$filter =& $this->mAsset->getObject('filter', '{Name}',"
 									 + ((IsAdmin) ? "true" : "false") + ");");
