@@ -98,14 +98,14 @@ namespace cubson.Generator.Action
 
 				if (xoopsVersion.Load(path))
 				{
-					AdminMenu m = xoopsVersion.CreateAdminMenu();
+					AdminMenu adminMenu = xoopsVersion.CreateAdminMenu();
 					// The title and keyword constants named here are the ones the two addlang -i
 					// calls below create.
-					m.Title = "_MI_" + mDirname.ToUpper() + "_LANG_" + mModel.Name.ToUpper() + "_LIST";
-					m.Link = "'admin/index.php?action=" + ucfirst(mModel.Name) + "List'";
-					m.Keywords = "_MI_" + mDirname.ToUpper() + "_KEYWORD_" + mModel.Name.ToUpper() + "_LIST";
+					adminMenu.Title = "_MI_" + mDirname.ToUpper() + "_LANG_" + mModel.Name.ToUpper() + "_LIST";
+					adminMenu.Link = "'admin/index.php?action=" + ucfirst(mModel.Name) + "List'";
+					adminMenu.Keywords = "_MI_" + mDirname.ToUpper() + "_KEYWORD_" + mModel.Name.ToUpper() + "_LIST";
 
-					xoopsVersion.AppendAdminMenu(m);
+					xoopsVersion.AppendAdminMenu(adminMenu);
 					xoopsVersion.Save(path);
 
 					Cubson.Run( @"addlang -i lang " + ucfirst( mModel.Name ) + @"_list" );
