@@ -46,9 +46,8 @@ namespace cubson.Generator.Action
 
 		public override void Generate(string basePath, Logger logger)
 		{
-			string fileName = null;
 			// Model "item" with suffix "delete" gives "ItemDeleteAction.class.php".
-			fileName = XoopsUtils.Ucfirst(mModel.Name) + ucfirst(GetSuffix()) + "Action.class.php";
+			string fileName = XoopsUtils.Ucfirst(mModel.Name) + ucfirst(GetSuffix()) + "Action.class.php";
 			mFile = new FileTemplate(mDirname, fileName);
 			mFile.IsGuard = true;
 			GenerateFile(logger);
