@@ -49,8 +49,7 @@ namespace cubson.Generator.ActionForm
 
 			if ( name != null && key != null ) 
 			{
-				Message message = new Message( name, key );
-				return message;
+				return new Message( name, key );
 			}
 
 			return null;

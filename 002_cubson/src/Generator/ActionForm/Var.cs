@@ -39,8 +39,7 @@ namespace cubson.Generator.ActionForm
 
             if(name!=null && value!=null)
             {
-                Var ret = new Var(name,value);
-                return ret;
+                return new Var(name,value);
             }
             return null;
         }
