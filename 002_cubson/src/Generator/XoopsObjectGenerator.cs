@@ -43,9 +43,9 @@ namespace cubson.Generator
             //
             // オブジェクトクラスのコンストラクタ
             //
-            ParamType[] code = new ParamType[1];
-            code[0].type = "void";
-            MethodTemplate constructor = new MethodTemplate(cot, AccessLevel.PUBLIC, false, cot.GetClassName(), code, "void");
+            ParamType[] voidParam = new ParamType[1];
+            voidParam[0].type = "void";
+            MethodTemplate constructor = new MethodTemplate(cot, AccessLevel.PUBLIC, false, cot.GetClassName(), voidParam, "void");
             // Fields whose type is not one of the five listed below produce no initVar line.
             foreach(var field in som.Fields) {
                 string is_notnull = field.Required ? "true" : "false";
