@@ -338,9 +338,9 @@ namespace cubson.Generator.ActionForm
                 if ( node.Name.StartsWith ( "arg" ) ) {
                     for ( int i=0; i<4; i++ ) {
                         if ( node.Name == "arg"+i ) {
-                            string tmp = FieldArgument.parseKey ( node.Attributes );
-                            if ( tmp != null ) {
-                                Args[i] = new FieldArgument ( tmp );
+                            string key = FieldArgument.parseKey ( node.Attributes );
+                            if ( key != null ) {
+                                Args[i] = new FieldArgument ( key );
                                 Args[i].parse ( node.Attributes );
                                 argMax = (argMax<=i) ? i+1 : argMax;
                             }
