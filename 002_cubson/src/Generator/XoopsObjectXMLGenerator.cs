@@ -144,13 +144,13 @@ namespace cubson.Generator
 			klass.AppendChild(id);
 			
 			foreach (Field field in model.Fields) {
-				bool isProperty = false;
+				bool isPrimaryKey = false;
 				foreach (string column in model.PrimaryKeys) {
 					if (column == field.Name) {
-						isProperty = true;
+						isPrimaryKey = true;
 					}
 				}
-				if (!isProperty) {
+				if (!isPrimaryKey) {
 					XmlNode property = mDocument.CreateElement("property");
 					property.Attributes.Append(createAttribute("name", field.Name.ToLower()));
 					property.Attributes.Append(createAttribute("type", LegacyUtils.ConvertDTYPE(field.Type)));
@@ -166,7 +166,7 @@ namespace cubson.Generator
 					}
 
 					if(field.Default != null && field.Default.Length > 0) {
-						property.Attributes.Append(createAttribute("default", field.Default.ToString()));
+						property.Attributes.Append(createAttribute("default", field.Default));
 					}
 					
 					// A column named x_y (exactly one underscore) is treated as a foreign key. It
