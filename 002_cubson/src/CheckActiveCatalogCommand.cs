@@ -46,14 +46,14 @@ namespace cubson
 			}
 
 			// Only the English main, admin, block and modinfo files feed the key list.
-			XoopsLanguageFile[] mFileList = new XoopsLanguageFile[]{
+			XoopsLanguageFile[] langFiles = new XoopsLanguageFile[]{
 				new XoopsMainLanguageFile(mModuleName, "english"),
 				new XoopsAdminLanguageFile(mModuleName, "english"), 
 				new XoopsBlockLanguageFile(mModuleName, "english"), 
 				new XoopsModinfoLanguageFile(mModuleName, "english")
 			};
 
-			foreach (XoopsLanguageFile langFile in mFileList)
+			foreach (XoopsLanguageFile langFile in langFiles)
 			{
 				langFile.AutoLoad(mXoopsRootPath);
 				foreach (Message message in langFile.Catalog.Messages)

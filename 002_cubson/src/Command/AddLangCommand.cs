@@ -42,7 +42,7 @@ namespace cubson.Command
 			String key = Parameters[0];
 			String val = Parameters[1];
 			
-			MyCUI mCUI = (MyCUI)mCui;
+			MyCUI cui = (MyCUI)mCui;
 			
 			// With no switch the main language catalog is used. The else-if order below only
 			// matters if EnableRunCommand is bypassed.
@@ -56,8 +56,8 @@ namespace cubson.Command
 			}
 			
 			LegacyMessageCollection collection = LegacyMessageCollection.GetCollection(
-				mCUI.XoopsTrustPath,
-				mCUI.Dirname,
+				cui.XoopsTrustPath,
+				cui.Dirname,
 				type,
 				this.mLogger
 			);

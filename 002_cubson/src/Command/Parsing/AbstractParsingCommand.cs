@@ -54,12 +54,12 @@ namespace cubson.Command.Parsing
 		/// modules/&lt;module&gt;/.xml/data/&lt;table&gt;.cbs.xml, for example
 		/// .xml/data/news.cbs.xml, and otherwise falls back to reading MySQL with the prefix.
 		/// </summary>
-		private IDatabaseParser createParser(string prefix, string mModuleName, string tableName)
+		private IDatabaseParser createParser(string prefix, string moduleName, string tableName)
 		{
 			IDatabaseParser parser;
 			try
 			{
-				string fname 		= GetCUI().XoopsRootPath + "/modules/" + mModuleName + "/.xml/data/" + tableName + ".cbs.xml";
+				string fname 		= GetCUI().XoopsRootPath + "/modules/" + moduleName + "/.xml/data/" + tableName + ".cbs.xml";
 				if (File.Exists(fname))
 				{
 					parser	= new XMLMappingParser (fname);
@@ -70,7 +70,7 @@ namespace cubson.Command.Parsing
 			{
 			}
 			
-			parser	= new MySQLParser (prefix, mModuleName, tableName);
+			parser	= new MySQLParser (prefix, moduleName, tableName);
 			return parser;
 		}
 	}
