@@ -62,7 +62,7 @@ namespace cubson {
 				fileName = this.mXoopsRootPath + @"/modules/" + this.mModuleName
 								+ @"/language/language.xml";
 			} else {
-				fileName = (string)this.mArgs[0];
+				fileName = this.mArgs[0];
 			}
 
 			this.execute(fileName);
