@@ -161,8 +161,7 @@ namespace cubson.UpdateProfile
                 // to the module directory.
                 foreach (String file in languageFiles)
                 {
-                    String tmp = file;
-                    sw.WriteLine("\"UserReference\" = \"" + tmp.Replace("\\", "\\\\") + "\"");
+                    sw.WriteLine("\"UserReference\" = \"" + file.Replace("\\", "\\\\") + "\"");
                 }
             }
 

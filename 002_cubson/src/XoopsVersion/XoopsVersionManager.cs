@@ -97,8 +97,7 @@ namespace cubson.XoopsVersion
 		}
 
 		public TemplateFile CreateTemplateFile(){
-			TemplateFile ret = new TemplateFile();
-			return ret;
+			return new TemplateFile();
 		}
 
 		public void AppendTemplate(TemplateFile file){
@@ -118,8 +117,7 @@ namespace cubson.XoopsVersion
 		}
 
 		public AdminMenu CreateAdminMenu(){
-			AdminMenu ret = new AdminMenu();
-			return ret;
+			return new AdminMenu();
 		}
 
 		public void AppendAdminMenu(AdminMenu menu){

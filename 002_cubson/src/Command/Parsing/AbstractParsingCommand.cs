@@ -56,22 +56,19 @@ namespace cubson.Command.Parsing
 		/// </summary>
 		private IDatabaseParser createParser(string prefix, string moduleName, string tableName)
 		{
-			IDatabaseParser parser;
 			try
 			{
 				string fname 		= GetCUI().XoopsRootPath + "/modules/" + moduleName + "/.xml/data/" + tableName + ".cbs.xml";
 				if (File.Exists(fname))
 				{
-					parser	= new XMLMappingParser (fname);
-					return parser;
+					return new XMLMappingParser (fname);
 				}
 			}
 			catch
 			{
 			}
 			
-			parser	= new MySQLParser (prefix, moduleName, tableName);
-			return parser;
+			return new MySQLParser (prefix, moduleName, tableName);
 		}
 	}
 }
