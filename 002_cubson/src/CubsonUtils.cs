@@ -58,11 +58,11 @@ namespace cubson
 		/// </summary>
 		public static string GetFileNameFromPath(string filePath)
 		{
-			char[] s = { '\\', '/' };
-			string[] ss = filePath.Split(s);
-			if (ss.Length > 0)
+			char[] separators = { '\\', '/' };
+			string[] parts = filePath.Split(separators);
+			if (parts.Length > 0)
 			{
-				return ss[ss.Length - 1];
+				return parts[parts.Length - 1];
 			}
 			else
 			{
