@@ -9,19 +9,19 @@ namespace cubson.Command
 		/// </summary>
 		public override bool IsPrecondition()
 		{
-			MyCUI tmpCUI = (MyCUI)mCui;
+			MyCUI cui = (MyCUI)mCui;
 
-			if(!tmpCUI.HasXoopsRootPath()){
+			if(!cui.HasXoopsRootPath()){
 				mLogger.AddError(CubStrings.Error_YouHaveToSetXOOPS_ROOT_PATH);
 				return false;
 			}
 			
-			if(!tmpCUI.HasXoopsTrustPath()){
+			if(!cui.HasXoopsTrustPath()){
 				mLogger.AddError(CubStrings.Error_YouHaveToSetXOOPS_TRUST_PATH);
 				return false;
 			}
 			
-			if(!tmpCUI.HasDirname()){
+			if(!cui.HasDirname()){
 				mLogger.AddError(CubStrings.Error_YouHaveToSetMODULE_NAME);
 				return false;
 			}
