@@ -55,25 +55,25 @@ namespace cubson.Command
 			string newName = Parameters[3];
 
 			// With no switch the rename works on the main catalog.
-			ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType llt = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Main;
+			ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType catalogType = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Main;
 
 			if (IsSwitch( "a" ))
 			{
-				llt = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Admin;
+				catalogType = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Admin;
 			}
 			else if(IsSwitch("b"))
 			{
-				llt = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Block;
+				catalogType = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Block;
 			}
 			else if(IsSwitch("i"))
 			{
-				llt = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Modinfo;
+				catalogType = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.CatalogType.Modinfo;
 			}
 
 			// The catalog is resolved from the root path and the module directory name, so both
 			// must be set before this runs.
 			ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection collection = ZendeNo.ExtoolsD.Legacy.LegacyMessageCollection.GetCollection(
-				GetCUI().XoopsTrustPath, GetCUI().Dirname, llt, mLogger );
+				GetCUI().XoopsTrustPath, GetCUI().Dirname, catalogType, mLogger );
 			collection.RenameMessage(oldType,oldName,newType,newName);
 			// Nothing is written until Save, so the rename reaches disk only when this line runs.
 			collection.Save(mLogger);
