@@ -27,12 +27,12 @@ namespace cubson.Command
 
 			List<string> fileNames = new List<string>();
 			// The search is not recursive, so templates in subfolders are never listed.
-			foreach (string indexPath in Directory.GetFiles(cui.XoopsTrustPath + "/modules/" + cui.Dirname + "/templates/", "*.html")) {
-				string fileName = CubsonUtils.GetFileNameFromPath(indexPath);
+			foreach (string filePath in Directory.GetFiles(cui.XoopsTrustPath + "/modules/" + cui.Dirname + "/templates/", "*.html")) {
+				string fileName = CubsonUtils.GetFileNameFromPath(filePath);
 				// index.html is skipped in any letter case; every other .html file counts as a
 				// template.
 				if (fileName.ToLower() != "index.html") {
-					fileNames.Add(CubsonUtils.GetFileNameFromPath(indexPath));
+					fileNames.Add(CubsonUtils.GetFileNameFromPath(filePath));
 				}
 			}
 			XoopsVersionManager versionMan = new XoopsVersionManager();
