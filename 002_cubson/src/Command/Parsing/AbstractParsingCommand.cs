@@ -20,23 +20,23 @@ namespace cubson.Command.Parsing
 		override protected void RunCommand ()
 		{
 			// mainfile.phpからプレフィックスをパースする。
-			string ret	= XoopsUtils.ParseMainFile (GetCUI().XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX");
+			string prefix	= XoopsUtils.ParseMainFile (GetCUI().XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX");
 
 			// A null result and an empty prefix are both treated as a parse failure and stop the
 			// command.
-			if (ret == null)
+			if (prefix == null)
 			{
 				mLogger.AddError ("Could not parse mainfile.php");
 				return;
 			}
-			else if (ret.Length == 0)
+			else if (prefix.Length == 0)
 			{
 				mLogger.AddError ("Could not parse mainfile.php");
 				return;
 			}
 
 			// The table is the command's last argument, as in makeobject [table] and makeaction [type] [table].
-			MySQLParser parser = new MySQLParser (ret, GetCUI ().Dirname, Parameters [Parameters.Length - 1]);
+			MySQLParser parser = new MySQLParser (prefix, GetCUI ().Dirname, Parameters [Parameters.Length - 1]);
 			// A local logger is used so that parser errors can be reported as one message about
 			// the ODBC data provider.
 			Logger logger		= new Logger ();
