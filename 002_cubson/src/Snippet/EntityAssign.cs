@@ -29,14 +29,14 @@ namespace cubson.Snippet
 		{
 			List<string> buff	= new List<string>();
 
-			DatabaseDataModel parent	= null;
+			DatabaseDataModel model	= null;
 			string tableName			= getString(mParams[0]);
 			// Without a resolvable table name, the placeholder ENTITY is used so the output still
 			// has the same shape.
 			string objName;
 			if (tableName != null)
 			{
-				parent	= getDataModel (tableName);
+				model	= getDataModel (tableName);
 				objName	= tableName;
 			}
 			else
@@ -47,18 +47,18 @@ namespace cubson.Snippet
 			buff.Add ("$" + objName + "Handler =& xoops_getmodulehandler('" + objName + "');");
 			buff.Add ("$" + objName + "Arr =& $" + objName + "Handler->getObjects();");
 			
-			if (parent != null)
+			if (model != null)
 			{
 				bool isLazy	= false;
 				
-				if (parent.Properties.Length > 0)
+				if (model.Properties.Length > 0)
 				{
 					// Lazy loading is on by default; passing the literal string "false" as the
 					// second parameter turns it off.
 					if (mParams.Length == 1 ||
 					   (mParams.Length == 2 && mParams[1] != "false"))
 					{
-						foreach (Property p in parent.Properties)
+						foreach (Property p in model.Properties)
 						{
 							if (p.Lazy)
 							{
@@ -74,7 +74,7 @@ namespace cubson.Snippet
 					// One load call per lazy property is made for each object; for a lazy property
 					// named author this is loadAuthor().
 					buff.Add ("foreach (array_keys($" + objName + "Arr) as $key) {");
-					foreach (Property p in parent.Properties)
+					foreach (Property p in model.Properties)
 					{
 						if (p.Lazy)
 						{

@@ -36,17 +36,17 @@ namespace cubson.Snippet
 		{
 			List<string> buff	= new List<string> ();
 			
-			DatabaseDataModel parent	= null;
+			DatabaseDataModel model	= null;
 			// Params: 0 is the radio name, 1 the table, 2 the Smarty array to iterate, and an
 			// optional 3 is the default value.
 			string tableName			= getString (mParams[1]);
 			if (tableName != null)
 			{
-				parent	= getDataModel (tableName);
+				model	= getDataModel (tableName);
 			}
 			
 			// An unknown table or a missing model returns null and emits nothing.
-			if (parent != null)
+			if (model != null)
 			{
 				buff.Add ("<{foreach item=child from=" + mParams[2] + "}>");
 				
@@ -54,11 +54,11 @@ namespace cubson.Snippet
 				{
 					// Each button's value is the table's first primary key and its label is the
 					// model's label field.
-					buff.Add ("\t<{xoops_input type=radio name=" + mParams[0] + " value=$child->get('" + parent.PrimaryKeys[0] + "')}><{$child->getShow('" + parent.GetLabelField().Name + "')}>");
+					buff.Add ("\t<{xoops_input type=radio name=" + mParams[0] + " value=$child->get('" + model.PrimaryKeys[0] + "')}><{$child->getShow('" + model.GetLabelField().Name + "')}>");
 				}
 				else if (mParams.Length == 4)
 				{
-					buff.Add ("\t<{xoops_input type=radio name=" + mParams[0] + " value=$child->get('" + parent.PrimaryKeys[0] + "') default=" + mParams[3] + "}><{$child->getShow('" + parent.GetLabelField().Name + "')}>");
+					buff.Add ("\t<{xoops_input type=radio name=" + mParams[0] + " value=$child->get('" + model.PrimaryKeys[0] + "') default=" + mParams[3] + "}><{$child->getShow('" + model.GetLabelField().Name + "')}>");
 				}
 				
 				buff.Add ("<{/foreach}>");
