@@ -31,9 +31,9 @@ namespace cubson.Snippet
 
 			ZendeNo.ExtoolsD.Object.DatabaseDataModel dataModel = null;
 			{
-				string s = getString (mParams [1]);
-				if (s != null) {
-					dataModel = getDataModel (s);
+				string tableName = getString (mParams [1]);
+				if (tableName != null) {
+					dataModel = getDataModel (tableName);
 				}
 			}
 			if (dataModel != null) {

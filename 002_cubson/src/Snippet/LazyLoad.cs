@@ -32,9 +32,9 @@ namespace cubson.Snippet
 
 			ZendeNo.ExtoolsD.Object.DatabaseDataModel dataModel = null;
 			{
-				string s = getString(mParams[0]);
-				if (s != null)
-					dataModel = getDataModel(s);
+				string tableName = getString(mParams[0]);
+				if (tableName != null)
+					dataModel = getDataModel(tableName);
 			}
 			if (dataModel != null) {
 				foreach (ZendeNo.ExtoolsD.Object.Property property in dataModel.Properties) {
