@@ -9,27 +9,27 @@ namespace cubson.Snippet{
 		/// </summary>
 		public static AbstractSnippet getInstance(string name,string[] param){
 			AbstractSnippet instance = null;
-			char[] kugi = {'_'};
-			string[] splited_name = name.Split(kugi);
+			char[] separators = {'_'};
+			string[] splited_name = name.Split(separators);
 			string class_name = "";
 			foreach(string each_token in splited_name){
 				class_name += ZendeNo.ExtoolsD.XoopsUtils.Ucfirst(each_token);
 			}
 
-			Type c = null;
+			Type snippetType = null;
 
 			try{
-				c = Type.GetType("cubson.Snippet."+class_name);
+				snippetType = Type.GetType("cubson.Snippet."+class_name);
 			}catch(TypeLoadException){
 				return instance;
 			}
 
-			if(c==null){
+			if(snippetType==null){
 				return instance;
 			}
 
 			// The cast throws if the found type does not derive from AbstractSnippet.
-			instance = (AbstractSnippet)Activator.CreateInstance(c);
+			instance = (AbstractSnippet)Activator.CreateInstance(snippetType);
 			instance.setOperation(name);
 			instance.setParam(param);
 
