@@ -166,16 +166,16 @@ namespace cubson.Snippet
             List<string> payload = new List<string>();
 
             int bPos = 0;
-            int deep = 0;
+            int depth = 0;
             for (int i = 0; i < buff.Length; i++)
             {
                 if (buff[i] == '(')
                 {
-                    deep++;
+                    depth++;
                 }
-                else if (buff[i] == ')' && deep > 0)
+                else if (buff[i] == ')' && depth > 0)
                 {
-                    deep--;
+                    depth--;
                 }
                 else if (buff[i] == ',' || buff[i] == ')')
                 {
