@@ -107,11 +107,11 @@ namespace cubson.XoopsVersion
         private void build(String chunkName, String[] lines)
         {
             int start = 0, end = 0;
-            bool flag = false;
+            bool found = false;
             
             for(int i=0; i<mBuf.Count; i++) {
                 if(mBuf[i].Trim().StartsWith("##[cubson:" + chunkName + "]")) {
-                    flag = true;
+                    found = true;
                     start = i+1;
                 } else if(mBuf[i].Trim().StartsWith("##[/cubson:" + chunkName + "]")) {
                     end = i;
@@ -121,10 +121,10 @@ namespace cubson.XoopsVersion
             // Removal only happens when the closing marker follows the opening one; with a closing
             // marker missing, end stays 0 and the old lines are kept while the new ones are still
             // inserted after the opening marker.
-            if(flag && end-start > 0) {
+            if(found && end-start > 0) {
                 mBuf.RemoveRange(start, end-start);
             }
-            if(flag) {
+            if(found) {
                 foreach(String l in lines) {
                     mBuf.Insert(start++, l);
                 }
