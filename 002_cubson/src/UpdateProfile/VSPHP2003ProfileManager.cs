@@ -36,7 +36,7 @@ namespace cubson.UpdateProfile
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding("EUC-JP");
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, enc);
 
-            Boolean read_flag = false;
+            Boolean skipping = false;
             foreach (String str in mSource)
             {
                 // Section headers match only when the line is exactly the quoted name with no
@@ -45,23 +45,23 @@ namespace cubson.UpdateProfile
                 if (str == "\"Files\"")
                 {
                     WriteFileList(sw);
-                    read_flag = true;
+                    skipping = true;
                     continue;
                 }else if(str == "\"References\"")
                 {
                     WriteReferenceList(sw);
-                    read_flag = true;
+                    skipping = true;
                     continue;
                 }
 
 
                 // A nested block inside a skipped section ends skipping at its own closing brace,
                 // so any lines after it up to the real end of the section are copied back.
-                if (read_flag)
+                if (skipping)
                 {
                     if (str == "}")
                     {
-                        read_flag = false;
+                        skipping = false;
                     }
                     continue;
                 }
