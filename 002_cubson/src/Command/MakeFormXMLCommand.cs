@@ -32,8 +32,8 @@ namespace cubson.Command {
 			List<string> help = new List<string>();
 
 			// The base help is copied first so the hint lines follow it.
-			foreach(string temp in base.GetHelp()) {
-				help.Add(temp);
+			foreach(string line in base.GetHelp()) {
+				help.Add(line);
 			}
 
 			help.Add("");
