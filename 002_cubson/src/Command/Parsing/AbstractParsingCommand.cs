@@ -20,23 +20,23 @@ namespace cubson.Command.Parsing
 		override protected void RunCommand ()
 		{
 			// mainfile.phpからプレフィックスをパースする。
-			string ret	= XoopsUtils.ParseMainFile (GetCUI().XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX");
+			string prefix	= XoopsUtils.ParseMainFile (GetCUI().XoopsRootPath + "/mainfile.php", "XOOPS_DB_PREFIX");
 
 			// A null result and an empty prefix are both treated as a parse failure and stop the
 			// command.
-			if (ret == null)
+			if (prefix == null)
 			{
 				mLogger.AddError ("Could not parse mainfile.php");
 				return;
 			}
-			else if (ret.Length == 0)
+			else if (prefix.Length == 0)
 			{
 				mLogger.AddError ("Could not parse mainfile.php");
 				return;
 			}
 
 			// The table is the command's last argument, as in makeobject [table] and makeaction [type] [table].
-			MySQLParser parser = new MySQLParser (ret, GetCUI ().Dirname, Parameters [Parameters.Length - 1]);
+			MySQLParser parser = new MySQLParser (prefix, GetCUI ().Dirname, Parameters [Parameters.Length - 1]);
 			// A local logger is used so that parser errors can be reported as one message about
 			// the ODBC data provider.
 			Logger logger		= new Logger ();
@@ -54,24 +54,21 @@ namespace cubson.Command.Parsing
 		/// modules/&lt;module&gt;/.xml/data/&lt;table&gt;.cbs.xml, for example
 		/// .xml/data/news.cbs.xml, and otherwise falls back to reading MySQL with the prefix.
 		/// </summary>
-		private IDatabaseParser createParser(string prefix, string mModuleName, string tableName)
+		private IDatabaseParser createParser(string prefix, string moduleName, string tableName)
 		{
-			IDatabaseParser parser;
 			try
 			{
-				string fname 		= GetCUI().XoopsRootPath + "/modules/" + mModuleName + "/.xml/data/" + tableName + ".cbs.xml";
+				string fname 		= GetCUI().XoopsRootPath + "/modules/" + moduleName + "/.xml/data/" + tableName + ".cbs.xml";
 				if (File.Exists(fname))
 				{
-					parser	= new XMLMappingParser (fname);
-					return parser;
+					return new XMLMappingParser (fname);
 				}
 			}
 			catch
 			{
 			}
 			
-			parser	= new MySQLParser (prefix, mModuleName, tableName);
-			return parser;
+			return new MySQLParser (prefix, moduleName, tableName);
 		}
 	}
 }
