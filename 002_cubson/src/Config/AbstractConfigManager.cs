@@ -35,7 +35,7 @@ namespace cubson.Config
 		public bool Load()
 		{
 			// The path joins XoopsRootPath and ModuleName, so both must be set before calling.
-			return Load(mXoopsRootPath + "/modules/" + mModuleName + "/.xml/abstract_object.cbs.xml");
+			return Load(mXoopsRootPath + "/modules/" + mModuleName + "/.xml/" + DefaultFileName);
 		}
 		
 		public bool Load(string filepath)
@@ -86,7 +86,7 @@ namespace cubson.Config
 
 		public void Save()
 		{
-			Save(mXoopsRootPath + "/modules/" + mModuleName + "/.xml/abstract_object.cbs.xml");
+			Save(mXoopsRootPath + "/modules/" + mModuleName + "/.xml/" + DefaultFileName);
 		}
 		
 		public void Save(string path)
