@@ -199,7 +199,7 @@ namespace cubson
 		public bool run(string[] args) {
 			// XOOPS_ROOT_PATH is read on every run; if it is unset or empty, main is never called.
 			mXoopsRootPath = Environment.GetEnvironmentVariable("XOOPS_ROOT_PATH");
-			if (mXoopsRootPath == null || mXoopsRootPath == null || mXoopsRootPath.Length <= 0) {
+			if (mXoopsRootPath == null || mXoopsRootPath.Length <= 0) {
 				mLog.Add(new CommandErrorMessage(CubStrings.Error_YouHaveToSetXOOPS_ROOT_PATH));
 				mLog.displayError();
 				return false;
