@@ -43,8 +43,8 @@ namespace cubson.Generator.Action
 			methodExecuteViewSuccess.AppendCode("$render->setAttribute('object', $this->mObject);");
 
 			MethodTemplate methodExecuteViewError = new MethodTemplate(classTemplate, AccessLevel.PROTECTED, false, "executeViewError", paramView, "void");
-			// The missing-content message constant is used here, so line 269 registers it through
-			// addlang.
+			// The missing-content message constant is used here, so the addlang call below
+			// registers it.
 			methodExecuteViewError.AppendCode("$this->mRoot->mController->executeRedirect('./index.php?action={Name}List', 1, _MD_{DIRNAME}_ERROR_CONTENT_IS_NOT_FOUND);");
 
 			// Running a command here means generating this file also changes the module's language
