@@ -82,7 +82,7 @@ namespace cubson
 			}
 			else
 			{
-				return ( this.mXoopsRootPath.Length > 0 ) ? true: false;
+				return this.mXoopsRootPath.Length > 0;
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace cubson
 			}
 			else
 			{
-				return ( this.mXoopsTrustPath.Length > 0 ) ? true: false;
+				return this.mXoopsTrustPath.Length > 0;
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace cubson
 			}
 			else
 			{
-				return (this.Dirname.Length > 0) ? true : false;
+				return this.Dirname.Length > 0;
 			}
 		}
 
