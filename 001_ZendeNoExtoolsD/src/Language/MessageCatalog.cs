@@ -92,14 +92,7 @@ namespace ZendeNo.ExtoolsD.Language
 
 		public Message getMessage(string key)
 		{
-			foreach(Message msg in this.mMessages)
-			{
-				if(msg.Key == key)
-				{
-					return msg;
-				}
-			}
-			return null;
+			return Item(key);
 		}
 
 		/// <summary>
